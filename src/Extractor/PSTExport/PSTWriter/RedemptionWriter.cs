@@ -118,11 +118,11 @@ namespace PSTWriter
             try
             {
                 //to remove forbidden chars from fileName
-                int iPos = p_fileName.LastIndexOf('\\');
+                int iPos = p_fileName.LastIndexOf(Path.DirectorySeparatorChar);
                 string strFilePath = p_fileName.Substring(0, iPos);
                 string strFileName = p_fileName.Substring(iPos, (p_fileName.Length - iPos));
                 strFileName = RemoveInvalidCharsForPST(strFileName);
-                p_fileName = strFilePath + @"\" + strFileName;
+                p_fileName = strFilePath + Path.DirectorySeparatorChar + strFileName;
 
                 if (p_pstFileMode == TORTEZA.Writer.SysWriterCommon.Mode.APPEND)
                 {
@@ -165,7 +165,7 @@ namespace PSTWriter
                         if (m_RDOSessionForDest == null)
                             return;
 
-                        string strProfileName = fileName2.Substring(fileName2.LastIndexOf('\\') + 1);
+                        string strProfileName = fileName2.Substring(fileName2.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         if (strProfileName.EndsWith(".pst"))
                             strProfileName = strProfileName.Remove(strProfileName.IndexOf(".pst"), 4);
                         if (p_FileFormat == 0)
@@ -924,6 +924,108 @@ namespace PSTWriter
 
         }
 
+        /// <summary>
+        /// Creates an appointment in the folder from the appointment's fields and saves it, when its ICS file can't be imported.
+        /// </summary>
+        /// <param name="p_objAppointment">SYSObject.</param>
+        /// <param name="p_objFolder">The PST folder.</param>
+        /// <returns>True when the appointment was saved.</returns>
+        private bool setProperties(SysMessaging.AppointmentItem p_objAppointment, Redemption.RDOFolder p_objFolder)
+        {
+            string strLocalMethodName = "setProperties";
+            Redemption.RDOAppointmentItem objNewAppointment = null;
+            bool success = false;
+            try
+            {
+                objNewAppointment = (Redemption.RDOAppointmentItem)(p_objFolder.Items.Add(Redemption.rdoItemType.olAppointmentItem));
+                AppointmentItemToRDOAppt(p_objAppointment, ref objNewAppointment);
+                while (DiskFullContinue)
+                {
+                    try
+                    {
+                        objNewAppointment.Save();
+                        success = true;
+                        break;
+                    }
+                    catch (Exception ex)
+                    {
+                        if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
+                        {
+                            RaiseOnExportDriveFull();
+                        }
+                        else
+                        {
+                            m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+                            success = false;
+                            break;
+                        }
+                        success = false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+                success = false;
+            }
+            finally
+            {
+                if (objNewAppointment != null)
+                {
+                    Marshal.ReleaseComObject(objNewAppointment);
+                    objNewAppointment = null;
+                }
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// Maps the fields and attachments of an appointment to a Redemption appointment.
+        /// </summary>
+        /// <param name="f_objAppointment">SYSObject.</param>
+        /// <param name="f_objRDOAppointment">PST Object.</param>
+        private void AppointmentItemToRDOAppt(SysMessaging.AppointmentItem f_objAppointment, ref Redemption.RDOAppointmentItem f_objRDOAppointment)
+        {
+            string strLocalMethodName = "AppointmentItemToRDOAppt";
+            try
+            {
+                f_objRDOAppointment.MessageClass = "IPM.Appointment";
+                f_objRDOAppointment.Subject = f_objAppointment.Subject;
+                f_objRDOAppointment.Location = f_objAppointment.Location;
+                if (!string.IsNullOrEmpty(f_objAppointment.Body))
+                    f_objRDOAppointment.Body = f_objAppointment.Body;
+                if (!string.IsNullOrEmpty(f_objAppointment.HTMLBody))
+                    f_objRDOAppointment.HTMLBody = f_objAppointment.HTMLBody;
+                if (f_objAppointment.Start != DateTime.MinValue && f_objAppointment.Start != DateTime.MaxValue)
+                    f_objRDOAppointment.Start = f_objAppointment.Start;
+                if (f_objAppointment.End != DateTime.MinValue && f_objAppointment.End != DateTime.MaxValue)
+                    f_objRDOAppointment.End = f_objAppointment.End;
+                try
+                {
+                    f_objRDOAppointment.Categories = f_objAppointment.Categories;
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "error in setting categories", ex);
+                }
+                if (f_objAppointment.Importance >= 0 && f_objAppointment.Importance <= 2)
+                    f_objRDOAppointment.Importance = f_objAppointment.Importance;
+                f_objRDOAppointment.Sensitivity = f_objAppointment.Sensitivity;
+                if (f_objAppointment.ReminderSet)
+                {
+                    f_objRDOAppointment.ReminderSet = f_objAppointment.ReminderSet;
+                    if (f_objAppointment.ReminderTime != DateTime.MinValue && f_objAppointment.ReminderTime != DateTime.MaxValue)
+                        f_objRDOAppointment.ReminderTime = f_objAppointment.ReminderTime;
+                }
+                f_objRDOAppointment.UnRead = f_objAppointment.UnRead;
+                AddAttachmentsToRDOItem("torteza.sysmessagingitems.appointmentitem", f_objRDOAppointment, f_objRDOAppointment.Attachments, f_objAppointment.Attachments);
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+            }
+        }
+
         private void constructweekdaysstring()
         {
             
@@ -1188,7 +1290,7 @@ namespace PSTWriter
                 f_objRDOContact.HomeAddressCity = f_contactItem.HomeAddressCity;
                 f_objRDOContact.HomeAddressCountry = f_contactItem.HomeAddressCountry;
                 f_objRDOContact.HomeAddressPostalCode = f_contactItem.HomeAddressPostalCode;
-                f_objRDOContact.HomeAddressPostOfficeBox = f_contactItem.HomeAddressPostalCode;
+                f_objRDOContact.HomeAddressPostOfficeBox = f_contactItem.HomeAddressPostOfficeBox;
                 f_objRDOContact.HomeAddressState = f_contactItem.HomeAddressState;
                 f_objRDOContact.HomeAddressStreet = f_contactItem.HomeAddressStreet;
                 f_objRDOContact.HomeFaxNumber = f_contactItem.HomeFaxNumber;
@@ -1623,440 +1725,7 @@ namespace PSTWriter
 
                 #region setting all task fields
 
-                try
-                {
-                    objTaskItm.ActualWork = TaskItm.ActualWork;
-                    //set the Alternate recipient allowed 
-                    objTaskItm.AlternateRecipientAllowed = TaskItm.AlternateRecipientAllowed;
-                    //setting autoforwarded
-                    objTaskItm.AutoForwarded = TaskItm.AutoForwarded;
-                    //setting BCC
-                    objTaskItm.BCC = TaskItm.BCC;
-                    objTaskItm.BillingInformation = TaskItm.BillingInformation;
-                    if (!string.IsNullOrEmpty(TaskItm.Body))
-                    {
-                        objTaskItm.Body = TaskItm.Body;
-                        objTaskItm.BodyFormat = 1;
-                        blFlagBodyCreated = true;
-                    }
-                    objTaskItm.CardData = TaskItm.CardData;
-                    try
-                    {
-                        objTaskItm.Categories = TaskItm.Categories;
-                    }
-                    catch(Exception ex)
-                    {
-                        m_objLogFile.LogInformation(ex.Message);
-                        m_objLogFile.LogInformation(ex.StackTrace);
-                    }
-                    objTaskItm.CC = TaskItm.CC;
-                    objTaskItm.Companies = TaskItm.Companies;
-                    objTaskItm.Complete = TaskItm.Complete;
-                    objTaskItm.ConversationTopic = TaskItm.ConversationTopic;
-                    if (TaskItm.DateCompleted != DateTime.MinValue && TaskItm.DateCompleted != DateTime.MaxValue)
-                        objTaskItm.DateCompleted = TaskItm.DateCompleted;
-                    if (TaskItm.DeferredDeliveryTime != DateTime.MinValue && TaskItm.DeferredDeliveryTime != DateTime.MaxValue)
-                        objTaskItm.DeferredDeliveryTime = TaskItm.DeferredDeliveryTime;
-                    objTaskItm.DelegationState = (Redemption.rdoTaskDelegationState)TaskItm.DelegationState;
-                    objTaskItm.DeleteAfterSubmit = TaskItm.DeleteAfterSubmit;
-                    objTaskItm.DownloadPictures = TaskItm.DownloadPictures;
-                    if (TaskItm.ExpiryTime != DateTime.MinValue && TaskItm.ExpiryTime != DateTime.MaxValue)
-                        objTaskItm.ExpiryTime = TaskItm.ExpiryTime;
-                    if (TaskItm.FlagRequest != null)
-                    {
-                        if (TaskItm.FlagDueBy != DateTime.MinValue && TaskItm.FlagDueBy != DateTime.MaxValue)
-                            objTaskItm.FlagDueBy = TaskItm.FlagDueBy;
-                        objTaskItm.FlagIcon = TaskItm.FlagIcon;
-                        TaskItm.FlagRequest = TaskItm.FlagRequest;
-                        objTaskItm.FlagStatus = TaskItm.FlagStatus;
-                    }
-                    objTaskItm.HidePaperClip = TaskItm.HidePaperClip;
-                    if (!string.IsNullOrEmpty(TaskItm.HTMLBody) && !blFlagBodyCreated)
-                    {
-                        objTaskItm.HTMLBody = TaskItm.HTMLBody;
-                        objTaskItm.BodyFormat = 2;
-                    }
-                    objTaskItm.Importance = TaskItm.Importance;
-                    objTaskItm.InternetCodepage = TaskItm.InternetCodepage;
-                    objTaskItm.MessageClass = "IPM.Task";
-                    if (TaskItm.Mileage != null)
-                        objTaskItm.Mileage = TaskItm.Mileage;
-                    objTaskItm.NoAging = TaskItm.NoAging;
-                    objTaskItm.Ordinal = TaskItm.Ordinal;
-                    objTaskItm.OriginatorDeliveryReportRequested = TaskItm.OriginatorDeliveryReportRequested;
-                    objTaskItm.Owner = TaskItm.Owner;
-                    objTaskItm.PercentComplete = TaskItm.PercentComplete;
-                    objTaskItm.ReadReceiptRequested = TaskItm.ReadReceiptRequested;
-                    objTaskItm.ReceivedByEntryID = TaskItm.ReceivedByEntryID;
-                    objTaskItm.ReceivedByName = TaskItm.ReceivedByName;
-                    objTaskItm.ReceivedOnBehalfOfEntryID = TaskItm.ReceivedOnBehalfOfEntryID;
-                    objTaskItm.ReceivedOnBehalfOfName = TaskItm.ReceivedOnBehalfOfName;
-                    if (TaskItm.ReceivedTime != DateTime.MinValue && TaskItm.ReceivedTime != DateTime.MaxValue)
-                        objTaskItm.ReceivedTime = TaskItm.ReceivedTime;
-                    objTaskItm.RecipientReassignmentProhibited = TaskItm.RecipientReassignmentProhibited;
-                    objTaskItm.ReminderOverrideDefault = TaskItm.ReminderOverrideDefault;
-                    if (TaskItm.ReminderSet)
-                    {
-                        objTaskItm.ReminderPlaySound = TaskItm.ReminderPlaySound;
-                        objTaskItm.ReminderSet = TaskItm.ReminderSet;
-                        objTaskItm.ReminderSoundFile = TaskItm.ReminderSoundFile;
-                        if (TaskItm.ReminderTime != DateTime.MinValue && TaskItm.ReminderTime != DateTime.MaxValue)
-                            objTaskItm.ReminderTime = TaskItm.ReminderTime;
-                    }
-                    objTaskItm.Role = TaskItm.Role;
-                    //setting rtfbody
-                    if (!string.IsNullOrEmpty(TaskItm.RTFBody) && !blFlagBodyCreated)
-                    {
-                        objTaskItm.RTFBody = TaskItm.RTFBody;
-                        objTaskItm.BodyFormat = 3;
-                    }
-                    objTaskItm.SchedulePlusPriority = TaskItm.SchedulePlusPriority;
-                    objTaskItm.SenderEmailAddress = TaskItm.SenderEmailAddress;
-                    objTaskItm.SenderEmailType = TaskItm.SenderEmailType;
-                    objTaskItm.SenderEntryID = TaskItm.SenderEntryID;
-                    objTaskItm.SenderName = TaskItm.SenderName;
-                    objTaskItm.Sensitivity = TaskItm.Sensitivity;
-                    objTaskItm.Sent = TaskItm.Sent;
-                    if (TaskItm.SentOn != DateTime.MinValue && TaskItm.SentOn != DateTime.MaxValue)
-                        objTaskItm.SentOn = TaskItm.SentOn;
-                    objTaskItm.SentOnBehalfOfEmailAddress = TaskItm.SentOnBehalfOfEmailAddress;
-                    objTaskItm.SentOnBehalfOfEmailType = TaskItm.SentOnBehalfOfEmailType;
-                    objTaskItm.SentOnBehalfOfEntryID = TaskItm.SentOnBehalfOfEntryID;
-                    objTaskItm.SentOnBehalfOfName = TaskItm.SentOnBehalfOfName;
-                    if (TaskItm.StartDate != DateTime.MinValue && TaskItm.StartDate != DateTime.MaxValue)
-                        objTaskItm.StartDate = TaskItm.StartDate;
-                    if (TaskItm.DueDate != DateTime.MinValue && TaskItm.DueDate != DateTime.MaxValue)
-                        objTaskItm.DueDate = TaskItm.DueDate;
-                    objTaskItm.Status = TaskItm.Status;
-                    objTaskItm.StatusOnCompletionRecipients = TaskItm.StatusOnCompletionRecipients;
-                    objTaskItm.StatusUpdateRecipients = TaskItm.StatusUpdateRecipients;
-                    objTaskItm.TeamTask = TaskItm.TeamTask;
-                    objTaskItm.TotalWork = TaskItm.TotalWork;
-                    objTaskItm.Subject = TaskItm.Subject;
-                    objTaskItm.To = TaskItm.To;
-                    objTaskItm.UnRead = TaskItm.UnRead;
-                    objTaskItm.VotingOptions = TaskItm.VotingOptions;
-                    objTaskItm.VotingResponse = TaskItm.VotingResponse;
-
-                    #region IMPORTANT---- TO SET THE FLAG STATUS ON OTHER CLIENTS LIKE OUTLOOK, OWA
-                    if (TaskItm.FlagStatus >= 0)
-                    {
-                        objTaskItm.FlagStatus = TaskItm.FlagStatus;
-                    }
-                    if (TaskItm.FlagIcon >= 0)
-                    {
-                        objTaskItm.FlagIcon = TaskItm.FlagIcon;
-                    }
-                    if (TaskItm.UnRead)
-                        objTaskItm.UnRead = TaskItm.UnRead;
-                    objTaskItm["http://schemas.microsoft.com/mapi/proptag/0x00260003"] = TaskItm.Priority;
-
-                    #endregion
-
-                    #region Attachments
-                    if (TaskItm.Attachments != null && TaskItm.Attachments.Count > 0)
-                    {
-                        Redemption.RDOAttachment objAttach = null;
-                        for (int i = 0; i < TaskItm.Attachments.Count; i++)
-                        {
-                            try
-                            {
-                                TORTEZA.SysMessagingItems.Attachment objSysAttachment = (TORTEZA.SysMessagingItems.Attachment)TaskItm.Attachments[i];
-                                if (objSysAttachment != null)
-                                {
-                                    if (!objSysAttachment.IsEmbeded || objSysAttachment.IsOLEObject)
-                                    {
-                                        //write files in temp folder
-                                        string szTmpFilePath = m_strTempFolderPath;
-                                        if (objSysAttachment.FileName != null)
-                                        {
-                                            objSysAttachment.FileName = objSysAttachment.FileName.Replace("\0", "");
-                                            objSysAttachment.FileName = objSysAttachment.FileName.Replace("\r", "");
-                                            objSysAttachment.FileName = objSysAttachment.FileName.Replace("\n", "");
-                                        }
-                                        string fileName = string.Empty;
-                                        if (!string.IsNullOrEmpty(objSysAttachment.FileName))
-                                        {
-                                            fileName = objSysAttachment.FileName;
-                                        }
-                                        else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
-                                        {
-                                            fileName = objSysAttachment.DisplayName;
-                                        }
-                                        else if (!string.IsNullOrEmpty(objSysAttachment.Extension))
-                                        {
-                                            fileName = "Sys_Recovered" + objSysAttachment.Extension;
-                                        }
-                                        else
-                                        {
-                                            fileName = "Sys_Recovered";
-                                        }
-                                        fileName = removeInvalidChar(fileName);
-                                        if (!string.IsNullOrEmpty(objSysAttachment.FileName))
-                                        {
-                                            szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                        }
-                                        else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
-                                        {
-                                            szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                        }
-                                        else
-                                        {
-                                            szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                        }
-                                        byte[] byt = objSysAttachment.AsArray;
-                                        System.IO.File.WriteAllBytes(szTmpFilePath, byt);
-                                        if (!objSysAttachment.IsOLEObject)
-                                            objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
-                                        else if (objSysAttachment.IsOLEObject)
-                                            objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
-
-                                        if (File.Exists(szTmpFilePath))
-                                            File.Delete(szTmpFilePath);
-                                    }
-                                    else if (objSysAttachment.IsEmbeded)
-                                    {
-                                        object op_parentobject = objTaskItm;
-                                        MapToRDOEmbeddedAttachmentObject("torteza.sysmessagingitems.taskitem", ref op_parentobject, ref objAttach, objSysAttachment);
-                                        op_parentobject = null;
-                                    }
-                                    
-                                }
-                                objSysAttachment = null;
-                                objAttach.Save();
-                            }
-                            catch (Exception ex)
-                            {
-                                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "While adding attachment :: ", ex);
-                            }
-                            finally
-                            {
-                                if (objAttach != null)
-                                {
-                                    Marshal.ReleaseComObject(objAttach);
-                                    objAttach = null;
-                                }
-                            }
-                        }
-                    }
-                    #endregion Attachments
-
-                    #region setting properties if recurring.
-                    if (TaskItm.IsRecurring)
-                    {
-                        objTaskItm["http://schemas.microsoft.com/mapi/id/{00062003-0000-0000-C000-000000000046}/8126000B"] = TaskItm.IsRecurring;
-                        if (string.IsNullOrEmpty(TaskItm.RecurrenceState))
-                        {
-                            objRecurrencePattern = objTaskItm.GetRecurrencePattern();
-                            Recurrence objTempRecur = TaskItm.ObjectRecurrence;
-                            if (TaskItm.ObjectRecurrence != null)
-                            {
-                                switch (TaskItm.ObjectRecurrence.RecurrencePattern)
-                                {
-                                    case SysMessaging.RecType.TaskRecursDaily:
-                                        if (objTempRecur.DailyRecurrence != null)
-                                        {
-                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursDaily;
-                                            //setting the interval i.e., gap for recurrence
-                                            if (objTempRecur.DailyRecurrence.Interval > 0)
-                                                objRecurrencePattern.Interval = objTempRecur.DailyRecurrence.Interval;
-                                            //setting no. of recurrences
-                                            if (objTempRecur.DailyRecurrence.Occurrence < 1000 && objTempRecur.DailyRecurrence.Occurrence > 0 && objTempRecur.DailyRecurrence.EndAfter)
-                                                objRecurrencePattern.Occurrences = objTempRecur.DailyRecurrence.Occurrence;
-                                            if (objTempRecur.DailyRecurrence.RegenerateNewTask)
-                                                objRecurrencePattern.REgenerate = true;
-                                            if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;//setting the start date of the recurrence
-                                            if (objTempRecur.DailyRecurrence.EveryWeekDay)
-                                                objRecurrencePattern.DayOfWeekMask = 62;//Monday to Friday
-                                            objRecurrencePattern.NoEndDate = objTempRecur.DailyRecurrence.NoEndDate;//chk no endby.
-                                            try
-                                            {
-                                                if (objTempRecur.DailyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
-                                                {
-                                                    objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                    if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                        objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
-                                                }
-                                            }
-                                            catch 
-                                            {
-
-                                            }
-                                        }
-
-                                        break;
-                                    case SysMessaging.RecType.TaskRecursWeekly:
-                                        if (TaskItm.ObjectRecurrence.WeeklyRecurrence != null)
-                                        {
-                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursWeekly;
-                                            //setting the interval i.e., gap for recurrence
-                                            if (objTempRecur.WeeklyRecurrence.Interval > 0)
-                                                objRecurrencePattern.Interval = objTempRecur.WeeklyRecurrence.Interval;
-                                            //setting no. of recurrences
-                                            if (objTempRecur.WeeklyRecurrence.Occurrence < 1000 && objTempRecur.WeeklyRecurrence.Occurrence > 0 && objTempRecur.WeeklyRecurrence.EndAfter)
-                                                objRecurrencePattern.Occurrences = objTempRecur.WeeklyRecurrence.Occurrence;
-                                            //setting the start date of the recurrence
-                                            if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
-                                            //setting  WeeklyRecurrence.RegenerateNewTask
-                                            if (objTempRecur.WeeklyRecurrence.RegenerateNewTask)
-                                                objRecurrencePattern.REgenerate = true;
-                                            objRecurrencePattern.NoEndDate = objTempRecur.WeeklyRecurrence.NoEndDate;
-                                            if (objTempRecur.WeeklyRecurrence.WeekDaysInNumber > 0 && objTempRecur.WeeklyRecurrence.WeekDaysInNumber < 128)
-                                            {
-                                                objRecurrencePattern.DayOfWeekMask = objTempRecur.WeeklyRecurrence.WeekDaysInNumber;
-                                            }
-                                            else if (!string.IsNullOrEmpty(objTempRecur.WeeklyRecurrence.WeekDays))
-                                            {
-                                                string[] _weekDays = objTempRecur.WeeklyRecurrence.WeekDays.Split(';');
-                                                string weekDay = string.Empty;
-                                                for (int i = 0; i < _weekDays.Length; i++)
-                                                {
-                                                    switch (_weekDays[i])
-                                                    {
-                                                        case "1":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olMonday;
-                                                            break;
-                                                        case "2":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olTuesday;
-                                                            break;
-                                                        case "3":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olWednesday;
-                                                            break;
-                                                        case "4":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olThursday;
-                                                            break;
-                                                        case "5":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olFriday;
-                                                            break;
-                                                        case "6":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSaturday;
-                                                            break;
-                                                        case "0":
-                                                            objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSunday;
-                                                            break;
-                                                    }
-                                                }
-                                            }
-                                            try
-                                            {
-                                                if (objTempRecur.WeeklyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
-                                                {
-                                                    objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                    if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                        objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
-                                                }
-                                            }
-                                            catch 
-                                            {
-                                            }
-                                        }
-                                        break;
-                                    case SysMessaging.RecType.TaskRecursMonthly:
-                                        if (TaskItm.ObjectRecurrence.MonthlyRecurrence != null)
-                                        {
-                                            if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DateBased)//monthly recurrence
-                                                objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthNth;
-                                            else if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//nth weedkday of month recurrence
-                                                objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthly;
-                                            //setting the interval i.e., gap for recurrence
-                                            if (objTempRecur.MonthlyRecurrence.Interval > 0)
-                                                objRecurrencePattern.Interval = objTempRecur.MonthlyRecurrence.Interval;
-                                            //setting no. of recurrences
-                                            if (objTempRecur.MonthlyRecurrence.Occurrence < 1000 && objTempRecur.MonthlyRecurrence.Occurrence > 0 && objTempRecur.MonthlyRecurrence.EndAfter)
-                                                objRecurrencePattern.Occurrences = objTempRecur.MonthlyRecurrence.Occurrence;
-                                            //setting the start date of the recurrence
-
-                                            if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
-                                            if (objTempRecur.MonthlyRecurrence.WeekDaysInNumber > 0 && objTempRecur.MonthlyRecurrence.WeekDaysInNumber < 128)
-                                                objRecurrencePattern.DayOfWeekMask = objTempRecur.MonthlyRecurrence.WeekDaysInNumber;
-                                            if (objTempRecur.MonthlyRecurrence.Week > 0 && objTempRecur.MonthlyRecurrence.Week < 6)
-                                                objRecurrencePattern.Instance = objTempRecur.MonthlyRecurrence.Week;
-
-                                            if (objTempRecur.MonthlyRecurrence.RegenerateNewTask)
-                                                objRecurrencePattern.REgenerate = true;
-                                            objRecurrencePattern.NoEndDate = objTempRecur.MonthlyRecurrence.NoEndDate;
-                                            try
-                                            {
-                                                if (objTempRecur.MonthlyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
-                                                {
-                                                    objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                    if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                        objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
-                                                }
-                                            }
-                                            catch 
-                                            {  
-                                            }
-                                        }
-                                        break;
-                                    case SysMessaging.RecType.TaskRecursYearly:
-                                        if (TaskItm.ObjectRecurrence.YearlyRecurrence != null)
-                                        {
-                                            int instance = 0;
-                                            int weekDaysInNumber = 0;
-                                            if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DateBased)//yearly recurrence based on date
-                                                objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearNth;
-                                            else if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//yearly recurrence based on day of the month
-                                                objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearly;
-                                            //setting no. of recurrences
-                                            if (objTempRecur.YearlyRecurrence.Occurrence < 1000 && objTempRecur.YearlyRecurrence.Occurrence > 0 && objTempRecur.YearlyRecurrence.EndAfter)
-                                                objRecurrencePattern.Occurrences = objTempRecur.YearlyRecurrence.Occurrence;
-                                            //setting the start date of the recurrence
-                                            if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
-                                            objRecurrencePattern.NoEndDate = objTempRecur.YearlyRecurrence.NoEndDate;
-                                            //setting  WeeklyRecurrence.RegenerateNewTask
-                                            if (objTempRecur.YearlyRecurrence.RegenerateNewTask)
-                                                objRecurrencePattern.REgenerate = true;
-                                            if (objTempRecur.YearlyRecurrence.Interval > 0)
-                                                objRecurrencePattern.Interval = objTempRecur.YearlyRecurrence.Interval;
-                                            if (!string.IsNullOrEmpty(objTempRecur.YearlyRecurrence.DayOfMonth))
-                                                objRecurrencePattern.DayOfMonth = int.Parse(objTempRecur.YearlyRecurrence.DayOfMonth);
-                                            setInstanceValue(ref instance, objTempRecur.YearlyRecurrence.WeekEnum);
-                                            if (instance > 0 && instance < 6)
-                                                objRecurrencePattern.Instance = instance;
-                                            setWeekDayValue(ref weekDaysInNumber, objTempRecur.YearlyRecurrence.WeekDaysEnum);
-                                            objRecurrencePattern.DayOfWeekMask = weekDaysInNumber;
-                                            try
-                                            {
-                                                if (objTempRecur.YearlyRecurrence.EndBy)// means No of occurrences not defined & end by is defined, so end date is required.
-                                                {
-                                                    objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                    if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
-                                                        objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
-                                                }
-                                            }
-                                            catch 
-                                            {
-                                            }
-                                        }
-                                        break;
-                                }
-                            }
-                        }
-
-                        try
-                        {
-                            if (!string.IsNullOrEmpty(TaskItm.RecurrenceState))
-                            {
-                                objTaskItm["http://schemas.microsoft.com/mapi/id/{00062003-0000-0000-C000-000000000046}/81160102"] = TaskItm.RecurrenceState;
-                            }
-                        }
-                        catch(Exception ex)
-                        {
-                            
-                        }
-                    }
-
-                    #endregion
-                }
-                catch (Exception ex)
-                {
-                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception :" + ex);
-                }
+                TaskItemToRDOTask(TaskItm, ref objTaskItm);
                 objTaskItm["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/8503000B"] = TaskItm.ReminderSet;
 
                 while (DiskFullContinue)
@@ -2119,6 +1788,453 @@ namespace PSTWriter
                 TaskItm = null;
             }
             return success;
+        }
+
+        /// <summary>
+        /// Maps the fields, attachments and recurrence of a task to a Redemption task.
+        /// </summary>
+        /// <param name="TaskItm">SYSObject.</param>
+        /// <param name="objTaskItm">PST Object.</param>
+        private void TaskItemToRDOTask(SysMessaging.TaskItem TaskItm, ref Redemption.RDOTaskItem objTaskItm)
+        {
+            string strLocalMethodName = "TaskItemToRDOTask";
+            Redemption.RDORecurrencePattern objRecurrencePattern = null;
+            bool blFlagBodyCreated = false;
+
+            try
+            {
+                objTaskItm.ActualWork = TaskItm.ActualWork;
+                //set the Alternate recipient allowed 
+                objTaskItm.AlternateRecipientAllowed = TaskItm.AlternateRecipientAllowed;
+                //setting autoforwarded
+                objTaskItm.AutoForwarded = TaskItm.AutoForwarded;
+                //setting BCC
+                objTaskItm.BCC = TaskItm.BCC;
+                objTaskItm.BillingInformation = TaskItm.BillingInformation;
+                if (!string.IsNullOrEmpty(TaskItm.Body))
+                {
+                    objTaskItm.Body = TaskItm.Body;
+                    objTaskItm.BodyFormat = 1;
+                    blFlagBodyCreated = true;
+                }
+                objTaskItm.CardData = TaskItm.CardData;
+                try
+                {
+                    objTaskItm.Categories = TaskItm.Categories;
+                }
+                catch(Exception ex)
+                {
+                    m_objLogFile.LogInformation(ex.Message);
+                    m_objLogFile.LogInformation(ex.StackTrace);
+                }
+                objTaskItm.CC = TaskItm.CC;
+                objTaskItm.Companies = TaskItm.Companies;
+                objTaskItm.Complete = TaskItm.Complete;
+                objTaskItm.ConversationTopic = TaskItm.ConversationTopic;
+                if (TaskItm.DateCompleted != DateTime.MinValue && TaskItm.DateCompleted != DateTime.MaxValue)
+                    objTaskItm.DateCompleted = TaskItm.DateCompleted;
+                if (TaskItm.DeferredDeliveryTime != DateTime.MinValue && TaskItm.DeferredDeliveryTime != DateTime.MaxValue)
+                    objTaskItm.DeferredDeliveryTime = TaskItm.DeferredDeliveryTime;
+                objTaskItm.DelegationState = (Redemption.rdoTaskDelegationState)TaskItm.DelegationState;
+                objTaskItm.DeleteAfterSubmit = TaskItm.DeleteAfterSubmit;
+                objTaskItm.DownloadPictures = TaskItm.DownloadPictures;
+                if (TaskItm.ExpiryTime != DateTime.MinValue && TaskItm.ExpiryTime != DateTime.MaxValue)
+                    objTaskItm.ExpiryTime = TaskItm.ExpiryTime;
+                if (TaskItm.FlagRequest != null)
+                {
+                    if (TaskItm.FlagDueBy != DateTime.MinValue && TaskItm.FlagDueBy != DateTime.MaxValue)
+                        objTaskItm.FlagDueBy = TaskItm.FlagDueBy;
+                    objTaskItm.FlagIcon = TaskItm.FlagIcon;
+                    TaskItm.FlagRequest = TaskItm.FlagRequest;
+                    objTaskItm.FlagStatus = TaskItm.FlagStatus;
+                }
+                objTaskItm.HidePaperClip = TaskItm.HidePaperClip;
+                if (!string.IsNullOrEmpty(TaskItm.HTMLBody) && !blFlagBodyCreated)
+                {
+                    objTaskItm.HTMLBody = TaskItm.HTMLBody;
+                    objTaskItm.BodyFormat = 2;
+                }
+                objTaskItm.Importance = TaskItm.Importance;
+                objTaskItm.InternetCodepage = TaskItm.InternetCodepage;
+                objTaskItm.MessageClass = "IPM.Task";
+                if (TaskItm.Mileage != null)
+                    objTaskItm.Mileage = TaskItm.Mileage;
+                objTaskItm.NoAging = TaskItm.NoAging;
+                objTaskItm.Ordinal = TaskItm.Ordinal;
+                objTaskItm.OriginatorDeliveryReportRequested = TaskItm.OriginatorDeliveryReportRequested;
+                objTaskItm.Owner = TaskItm.Owner;
+                objTaskItm.PercentComplete = TaskItm.PercentComplete;
+                objTaskItm.ReadReceiptRequested = TaskItm.ReadReceiptRequested;
+                objTaskItm.ReceivedByEntryID = TaskItm.ReceivedByEntryID;
+                objTaskItm.ReceivedByName = TaskItm.ReceivedByName;
+                objTaskItm.ReceivedOnBehalfOfEntryID = TaskItm.ReceivedOnBehalfOfEntryID;
+                objTaskItm.ReceivedOnBehalfOfName = TaskItm.ReceivedOnBehalfOfName;
+                if (TaskItm.ReceivedTime != DateTime.MinValue && TaskItm.ReceivedTime != DateTime.MaxValue)
+                    objTaskItm.ReceivedTime = TaskItm.ReceivedTime;
+                objTaskItm.RecipientReassignmentProhibited = TaskItm.RecipientReassignmentProhibited;
+                objTaskItm.ReminderOverrideDefault = TaskItm.ReminderOverrideDefault;
+                if (TaskItm.ReminderSet)
+                {
+                    objTaskItm.ReminderPlaySound = TaskItm.ReminderPlaySound;
+                    objTaskItm.ReminderSet = TaskItm.ReminderSet;
+                    objTaskItm.ReminderSoundFile = TaskItm.ReminderSoundFile;
+                    if (TaskItm.ReminderTime != DateTime.MinValue && TaskItm.ReminderTime != DateTime.MaxValue)
+                        objTaskItm.ReminderTime = TaskItm.ReminderTime;
+                }
+                objTaskItm.Role = TaskItm.Role;
+                //setting rtfbody
+                if (!string.IsNullOrEmpty(TaskItm.RTFBody) && !blFlagBodyCreated)
+                {
+                    objTaskItm.RTFBody = TaskItm.RTFBody;
+                    objTaskItm.BodyFormat = 3;
+                }
+                objTaskItm.SchedulePlusPriority = TaskItm.SchedulePlusPriority;
+                objTaskItm.SenderEmailAddress = TaskItm.SenderEmailAddress;
+                objTaskItm.SenderEmailType = TaskItm.SenderEmailType;
+                objTaskItm.SenderEntryID = TaskItm.SenderEntryID;
+                objTaskItm.SenderName = TaskItm.SenderName;
+                objTaskItm.Sensitivity = TaskItm.Sensitivity;
+                objTaskItm.Sent = TaskItm.Sent;
+                if (TaskItm.SentOn != DateTime.MinValue && TaskItm.SentOn != DateTime.MaxValue)
+                    objTaskItm.SentOn = TaskItm.SentOn;
+                objTaskItm.SentOnBehalfOfEmailAddress = TaskItm.SentOnBehalfOfEmailAddress;
+                objTaskItm.SentOnBehalfOfEmailType = TaskItm.SentOnBehalfOfEmailType;
+                objTaskItm.SentOnBehalfOfEntryID = TaskItm.SentOnBehalfOfEntryID;
+                objTaskItm.SentOnBehalfOfName = TaskItm.SentOnBehalfOfName;
+                if (TaskItm.StartDate != DateTime.MinValue && TaskItm.StartDate != DateTime.MaxValue)
+                    objTaskItm.StartDate = TaskItm.StartDate;
+                if (TaskItm.DueDate != DateTime.MinValue && TaskItm.DueDate != DateTime.MaxValue)
+                    objTaskItm.DueDate = TaskItm.DueDate;
+                objTaskItm.Status = TaskItm.Status;
+                objTaskItm.StatusOnCompletionRecipients = TaskItm.StatusOnCompletionRecipients;
+                objTaskItm.StatusUpdateRecipients = TaskItm.StatusUpdateRecipients;
+                objTaskItm.TeamTask = TaskItm.TeamTask;
+                objTaskItm.TotalWork = TaskItm.TotalWork;
+                objTaskItm.Subject = TaskItm.Subject;
+                objTaskItm.To = TaskItm.To;
+                objTaskItm.UnRead = TaskItm.UnRead;
+                objTaskItm.VotingOptions = TaskItm.VotingOptions;
+                objTaskItm.VotingResponse = TaskItm.VotingResponse;
+
+                #region IMPORTANT---- TO SET THE FLAG STATUS ON OTHER CLIENTS LIKE OUTLOOK, OWA
+                if (TaskItm.FlagStatus >= 0)
+                {
+                    objTaskItm.FlagStatus = TaskItm.FlagStatus;
+                }
+                if (TaskItm.FlagIcon >= 0)
+                {
+                    objTaskItm.FlagIcon = TaskItm.FlagIcon;
+                }
+                if (TaskItm.UnRead)
+                    objTaskItm.UnRead = TaskItm.UnRead;
+                objTaskItm["http://schemas.microsoft.com/mapi/proptag/0x00260003"] = TaskItm.Priority;
+
+                #endregion
+
+                #region Attachments
+                if (TaskItm.Attachments != null && TaskItm.Attachments.Count > 0)
+                {
+                    Redemption.RDOAttachment objAttach = null;
+                    for (int i = 0; i < TaskItm.Attachments.Count; i++)
+                    {
+                        try
+                        {
+                            TORTEZA.SysMessagingItems.Attachment objSysAttachment = (TORTEZA.SysMessagingItems.Attachment)TaskItm.Attachments[i];
+                            if (objSysAttachment != null)
+                            {
+                                if (!objSysAttachment.IsEmbeded || objSysAttachment.IsOLEObject)
+                                {
+                                    //write files in temp folder
+                                    string szTmpFilePath = m_strTempFolderPath;
+                                    if (objSysAttachment.FileName != null)
+                                    {
+                                        objSysAttachment.FileName = objSysAttachment.FileName.Replace("\0", "");
+                                        objSysAttachment.FileName = objSysAttachment.FileName.Replace("\r", "");
+                                        objSysAttachment.FileName = objSysAttachment.FileName.Replace("\n", "");
+                                    }
+                                    string fileName = string.Empty;
+                                    if (!string.IsNullOrEmpty(objSysAttachment.FileName))
+                                    {
+                                        fileName = objSysAttachment.FileName;
+                                    }
+                                    else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
+                                    {
+                                        fileName = objSysAttachment.DisplayName;
+                                    }
+                                    else if (!string.IsNullOrEmpty(objSysAttachment.Extension))
+                                    {
+                                        fileName = "Sys_Recovered" + objSysAttachment.Extension;
+                                    }
+                                    else
+                                    {
+                                        fileName = "Sys_Recovered";
+                                    }
+                                    fileName = removeInvalidChar(fileName);
+                                    if (!string.IsNullOrEmpty(objSysAttachment.FileName))
+                                    {
+                                        szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                                    }
+                                    else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
+                                    {
+                                        szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                                    }
+                                    else
+                                    {
+                                        szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                                    }
+                                    byte[] byt = objSysAttachment.AsArray;
+                                    System.IO.File.WriteAllBytes(szTmpFilePath, byt);
+                                    if (!objSysAttachment.IsOLEObject)
+                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                                    else if (objSysAttachment.IsOLEObject)
+                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
+
+                                    if (File.Exists(szTmpFilePath))
+                                        File.Delete(szTmpFilePath);
+                                }
+                                else if (objSysAttachment.IsEmbeded)
+                                {
+                                    object op_parentobject = objTaskItm;
+                                    MapToRDOEmbeddedAttachmentObject("torteza.sysmessagingitems.taskitem", ref op_parentobject, ref objAttach, objSysAttachment);
+                                    op_parentobject = null;
+                                }
+                                
+                            }
+                            objSysAttachment = null;
+                            objAttach.Save();
+                        }
+                        catch (Exception ex)
+                        {
+                            m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "While adding attachment :: ", ex);
+                        }
+                        finally
+                        {
+                            if (objAttach != null)
+                            {
+                                Marshal.ReleaseComObject(objAttach);
+                                objAttach = null;
+                            }
+                        }
+                    }
+                }
+                #endregion Attachments
+
+                #region setting properties if recurring.
+                if (TaskItm.IsRecurring)
+                {
+                    objTaskItm["http://schemas.microsoft.com/mapi/id/{00062003-0000-0000-C000-000000000046}/8126000B"] = TaskItm.IsRecurring;
+                    if (string.IsNullOrEmpty(TaskItm.RecurrenceState))
+                    {
+                        objRecurrencePattern = objTaskItm.GetRecurrencePattern();
+                        Recurrence objTempRecur = TaskItm.ObjectRecurrence;
+                        if (TaskItm.ObjectRecurrence != null)
+                        {
+                            switch (TaskItm.ObjectRecurrence.RecurrencePattern)
+                            {
+                                case SysMessaging.RecType.TaskRecursDaily:
+                                    if (objTempRecur.DailyRecurrence != null)
+                                    {
+                                        objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursDaily;
+                                        //setting the interval i.e., gap for recurrence
+                                        if (objTempRecur.DailyRecurrence.Interval > 0)
+                                            objRecurrencePattern.Interval = objTempRecur.DailyRecurrence.Interval;
+                                        //setting no. of recurrences
+                                        if (objTempRecur.DailyRecurrence.Occurrence < 1000 && objTempRecur.DailyRecurrence.Occurrence > 0 && objTempRecur.DailyRecurrence.EndAfter)
+                                            objRecurrencePattern.Occurrences = objTempRecur.DailyRecurrence.Occurrence;
+                                        if (objTempRecur.DailyRecurrence.RegenerateNewTask)
+                                            objRecurrencePattern.REgenerate = true;
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                            objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;//setting the start date of the recurrence
+                                        if (objTempRecur.DailyRecurrence.EveryWeekDay)
+                                            objRecurrencePattern.DayOfWeekMask = 62;//Monday to Friday
+                                        objRecurrencePattern.NoEndDate = objTempRecur.DailyRecurrence.NoEndDate;//chk no endby.
+                                        try
+                                        {
+                                            if (objTempRecur.DailyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
+                                            {
+                                                objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                    objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
+                                            }
+                                        }
+                                        catch 
+                                        {
+
+                                        }
+                                    }
+
+                                    break;
+                                case SysMessaging.RecType.TaskRecursWeekly:
+                                    if (TaskItm.ObjectRecurrence.WeeklyRecurrence != null)
+                                    {
+                                        objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursWeekly;
+                                        //setting the interval i.e., gap for recurrence
+                                        if (objTempRecur.WeeklyRecurrence.Interval > 0)
+                                            objRecurrencePattern.Interval = objTempRecur.WeeklyRecurrence.Interval;
+                                        //setting no. of recurrences
+                                        if (objTempRecur.WeeklyRecurrence.Occurrence < 1000 && objTempRecur.WeeklyRecurrence.Occurrence > 0 && objTempRecur.WeeklyRecurrence.EndAfter)
+                                            objRecurrencePattern.Occurrences = objTempRecur.WeeklyRecurrence.Occurrence;
+                                        //setting the start date of the recurrence
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                            objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
+                                        //setting  WeeklyRecurrence.RegenerateNewTask
+                                        if (objTempRecur.WeeklyRecurrence.RegenerateNewTask)
+                                            objRecurrencePattern.REgenerate = true;
+                                        objRecurrencePattern.NoEndDate = objTempRecur.WeeklyRecurrence.NoEndDate;
+                                        if (objTempRecur.WeeklyRecurrence.WeekDaysInNumber > 0 && objTempRecur.WeeklyRecurrence.WeekDaysInNumber < 128)
+                                        {
+                                            objRecurrencePattern.DayOfWeekMask = objTempRecur.WeeklyRecurrence.WeekDaysInNumber;
+                                        }
+                                        else if (!string.IsNullOrEmpty(objTempRecur.WeeklyRecurrence.WeekDays))
+                                        {
+                                            string[] _weekDays = objTempRecur.WeeklyRecurrence.WeekDays.Split(';');
+                                            string weekDay = string.Empty;
+                                            for (int i = 0; i < _weekDays.Length; i++)
+                                            {
+                                                switch (_weekDays[i])
+                                                {
+                                                    case "1":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olMonday;
+                                                        break;
+                                                    case "2":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olTuesday;
+                                                        break;
+                                                    case "3":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olWednesday;
+                                                        break;
+                                                    case "4":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olThursday;
+                                                        break;
+                                                    case "5":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olFriday;
+                                                        break;
+                                                    case "6":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSaturday;
+                                                        break;
+                                                    case "0":
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSunday;
+                                                        break;
+                                                }
+                                            }
+                                        }
+                                        try
+                                        {
+                                            if (objTempRecur.WeeklyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
+                                            {
+                                                objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                    objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
+                                            }
+                                        }
+                                        catch 
+                                        {
+                                        }
+                                    }
+                                    break;
+                                case SysMessaging.RecType.TaskRecursMonthly:
+                                    if (TaskItm.ObjectRecurrence.MonthlyRecurrence != null)
+                                    {
+                                        if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DateBased)//monthly recurrence
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthNth;
+                                        else if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//nth weedkday of month recurrence
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthly;
+                                        //setting the interval i.e., gap for recurrence
+                                        if (objTempRecur.MonthlyRecurrence.Interval > 0)
+                                            objRecurrencePattern.Interval = objTempRecur.MonthlyRecurrence.Interval;
+                                        //setting no. of recurrences
+                                        if (objTempRecur.MonthlyRecurrence.Occurrence < 1000 && objTempRecur.MonthlyRecurrence.Occurrence > 0 && objTempRecur.MonthlyRecurrence.EndAfter)
+                                            objRecurrencePattern.Occurrences = objTempRecur.MonthlyRecurrence.Occurrence;
+                                        //setting the start date of the recurrence
+
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                            objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
+                                        if (objTempRecur.MonthlyRecurrence.WeekDaysInNumber > 0 && objTempRecur.MonthlyRecurrence.WeekDaysInNumber < 128)
+                                            objRecurrencePattern.DayOfWeekMask = objTempRecur.MonthlyRecurrence.WeekDaysInNumber;
+                                        if (objTempRecur.MonthlyRecurrence.Week > 0 && objTempRecur.MonthlyRecurrence.Week < 6)
+                                            objRecurrencePattern.Instance = objTempRecur.MonthlyRecurrence.Week;
+
+                                        if (objTempRecur.MonthlyRecurrence.RegenerateNewTask)
+                                            objRecurrencePattern.REgenerate = true;
+                                        objRecurrencePattern.NoEndDate = objTempRecur.MonthlyRecurrence.NoEndDate;
+                                        try
+                                        {
+                                            if (objTempRecur.MonthlyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
+                                            {
+                                                objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                    objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
+                                            }
+                                        }
+                                        catch 
+                                        {  
+                                        }
+                                    }
+                                    break;
+                                case SysMessaging.RecType.TaskRecursYearly:
+                                    if (TaskItm.ObjectRecurrence.YearlyRecurrence != null)
+                                    {
+                                        int instance = 0;
+                                        int weekDaysInNumber = 0;
+                                        if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DateBased)//yearly recurrence based on date
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearNth;
+                                        else if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//yearly recurrence based on day of the month
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearly;
+                                        //setting no. of recurrences
+                                        if (objTempRecur.YearlyRecurrence.Occurrence < 1000 && objTempRecur.YearlyRecurrence.Occurrence > 0 && objTempRecur.YearlyRecurrence.EndAfter)
+                                            objRecurrencePattern.Occurrences = objTempRecur.YearlyRecurrence.Occurrence;
+                                        //setting the start date of the recurrence
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                            objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
+                                        objRecurrencePattern.NoEndDate = objTempRecur.YearlyRecurrence.NoEndDate;
+                                        //setting  WeeklyRecurrence.RegenerateNewTask
+                                        if (objTempRecur.YearlyRecurrence.RegenerateNewTask)
+                                            objRecurrencePattern.REgenerate = true;
+                                        if (objTempRecur.YearlyRecurrence.Interval > 0)
+                                            objRecurrencePattern.Interval = objTempRecur.YearlyRecurrence.Interval;
+                                        if (!string.IsNullOrEmpty(objTempRecur.YearlyRecurrence.DayOfMonth))
+                                            objRecurrencePattern.DayOfMonth = int.Parse(objTempRecur.YearlyRecurrence.DayOfMonth);
+                                        setInstanceValue(ref instance, objTempRecur.YearlyRecurrence.WeekEnum);
+                                        if (instance > 0 && instance < 6)
+                                            objRecurrencePattern.Instance = instance;
+                                        setWeekDayValue(ref weekDaysInNumber, objTempRecur.YearlyRecurrence.WeekDaysEnum);
+                                        objRecurrencePattern.DayOfWeekMask = weekDaysInNumber;
+                                        try
+                                        {
+                                            if (objTempRecur.YearlyRecurrence.EndBy)// means No of occurrences not defined & end by is defined, so end date is required.
+                                            {
+                                                objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                    objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
+                                            }
+                                        }
+                                        catch 
+                                        {
+                                        }
+                                    }
+                                    break;
+                            }
+                        }
+                    }
+
+                    try
+                    {
+                        if (!string.IsNullOrEmpty(TaskItm.RecurrenceState))
+                        {
+                            objTaskItm["http://schemas.microsoft.com/mapi/id/{00062003-0000-0000-C000-000000000046}/81160102"] = TaskItm.RecurrenceState;
+                        }
+                    }
+                    catch(Exception ex)
+                    {
+                        
+                    }
+                }
+
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception :" + ex);
+            }
         }
 
         private void setWeekDayValue(ref int p_WeekDayValue, WeekDays p_WeekDay)
@@ -2215,200 +2331,7 @@ namespace PSTWriter
 
                 #region adding all note fields manually insted of import
 
-                try
-                {
-
-                    objNote.AlternateRecipientAllowed = NoteItm.AlternateRecipientAllowed;
-                    objNote.AutoForwarded = NoteItm.AutoForwarded;
-                    objNote.BCC = NoteItm.BCC;
-
-                    if (NoteItm.Subject == null)
-                    {
-                        objNote.Subject = string.Empty;
-                    }
-                    else
-                    {
-                        objNote.Subject = NoteItm.Subject;
-                    }
-
-                    if (!string.IsNullOrEmpty(NoteItm.Body))
-                    {
-                        objNote.Body = NoteItm.Body;
-                    }
-                    objNote.BodyFormat = NoteItm.BodyFormat;
-                    try
-                    {
-                        objNote.Categories = NoteItm.Categories;
-                    }
-                    catch (Exception ex)
-                    {
-                        m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "error in setting categories", ex);
-                    }
-                    objNote.CC = NoteItm.CC;
-                    objNote.Color = (Redemption.rdoNoteColor)NoteItm.Color;
-                    objNote.Companies = NoteItm.Companies;
-                    try
-                    {
-                        objNote.ConversationIndex = NoteItm.ConversationIndex;
-                    }
-                    catch 
-                    {
-
-                    }
-                    objNote.ConversationTopic = NoteItm.ConversationTopic;
-                    try
-                    {
-                        TimeSpan duration = new TimeSpan(05, 30, 00);
-                        if (NoteItm.CreationTime != DateTime.MinValue && NoteItm.CreationTime != DateTime.MaxValue)
-                            objNote["DAV:creationdate"] = NoteItm.CreationTime.Subtract(duration);
-                    }
-                    catch 
-                    {
-
-                    }
-                    if (NoteItm.DeferredDeliveryTime != DateTime.MinValue && NoteItm.DeferredDeliveryTime != DateTime.MaxValue)
-                        objNote.DeferredDeliveryTime = NoteItm.DeferredDeliveryTime;
-                    objNote.DownloadPictures = NoteItm.DownloadPictures;
-                    if (NoteItm.ExpiryTime != DateTime.MaxValue && NoteItm.ExpiryTime != DateTime.MinValue)
-                        objNote.ExpiryTime = NoteItm.ExpiryTime;
-                    if (NoteItm.FlagDueBy != DateTime.MinValue && NoteItm.FlagDueBy != DateTime.MaxValue)
-                        objNote.FlagDueBy = NoteItm.FlagDueBy;
-                    objNote.FlagIcon = NoteItm.FlagIcon;
-                    NoteItm.FlagRequest = NoteItm.FlagRequest;
-                    objNote.FlagStatus = NoteItm.FlagStatus;
-                    objNote.Height = NoteItm.Height;
-                    objNote.HidePaperClip = NoteItm.HidePaperClip;
-                    if (!string.IsNullOrEmpty(NoteItm.HTMLBody))
-                    {
-                        objNote.HTMLBody = NoteItm.HTMLBody;
-                    }
-                    objNote.Importance = NoteItm.Importance;
-                    objNote.InternetCodepage = NoteItm.InternetCodepage;
-                    objNote.Left = NoteItm.Left;
-                    objNote.Mileage = NoteItm.Mileage;
-                    objNote.NoAging = NoteItm.NoAging;
-                    objNote.OriginatorDeliveryReportRequested = NoteItm.OriginatorDeliveryReportRequested;
-                    objNote.ReadReceiptRequested = NoteItm.ReadReceiptRequested;
-                    objNote.ReceivedByEntryID = NoteItm.ReceivedByEntryID;
-                    objNote.ReceivedByName = NoteItm.ReceivedByName;
-                    objNote.ReceivedOnBehalfOfEntryID = NoteItm.ReceivedOnBehalfOfEntryID;
-                    objNote.ReceivedOnBehalfOfName = NoteItm.ReceivedOnBehalfOfName;
-                    if (NoteItm.ReceivedTime != DateTime.MaxValue && NoteItm.ReceivedTime != DateTime.MinValue)
-                        objNote.ReceivedTime = NoteItm.ReceivedTime;
-                    objNote.RecipientReassignmentProhibited = NoteItm.RecipientReassignmentProhibited;
-                    if (NoteItm.ReminderSet)
-                    {
-                        objNote.ReminderOverrideDefault = NoteItm.ReminderOverrideDefault;
-                        objNote.ReminderPlaySound = NoteItm.ReminderPlaySound;
-                        objNote.ReminderSet = NoteItm.ReminderSet;
-                        objNote.ReminderSoundFile = NoteItm.ReminderSoundFile;
-                        if (NoteItm.ReminderTime != DateTime.MinValue && NoteItm.ReminderTime != DateTime.MaxValue)
-                            objNote.ReminderTime = NoteItm.ReminderTime;
-                    }
-                    if (!string.IsNullOrEmpty(NoteItm.RTFBody))
-                    {
-                        objNote.RTFBody = NoteItm.RTFBody;
-                    }
-                    objNote.SenderEmailAddress = NoteItm.SenderEmailAddress;
-                    objNote.SenderEmailType = NoteItm.SenderEmailType;
-                    objNote.SenderEntryID = NoteItm.SenderEntryID;
-                    objNote.SenderName = NoteItm.SenderName;
-                    objNote.Sensitivity = NoteItm.Sensitivity;
-                    objNote.Sent = NoteItm.Sent;
-                    if (NoteItm.SentOn != DateTime.MaxValue && NoteItm.SentOn != DateTime.MinValue)
-                        objNote.SentOn = NoteItm.SentOn;
-                    objNote.SentOnBehalfOfEmailAddress = NoteItm.SentOnBehalfOfEmailAddress;
-                    objNote.SentOnBehalfOfEmailType = NoteItm.SentOnBehalfOfEmailType;
-                    objNote.SentOnBehalfOfEntryID = NoteItm.SentOnBehalfOfEntryID;
-                    objNote.SentOnBehalfOfName = NoteItm.SentOnBehalfOfName;
-                    objNote.Top = NoteItm.Top;
-                    objNote.MessageClass = "IPM.StickyNote";
-                    objNote.To = NoteItm.To;
-                    objNote.UnRead = NoteItm.UnRead;
-                    objNote.VotingOptions = NoteItm.VotingOptions;
-                    objNote.VotingResponse = NoteItm.VotingResponse;
-
-                    if (NoteItm.FlagStatus >= 0)
-                    {
-                        objNote.FlagStatus = NoteItm.FlagStatus;
-                    }
-                    if (NoteItm.FlagIcon >= 0)
-                    {
-                        objNote.FlagIcon = NoteItm.FlagIcon;
-                    }
-                    if (NoteItm.UnRead)
-                        objNote.UnRead = NoteItm.UnRead;
-                    #region Attachments
-                    if (NoteItm.Attachments != null && NoteItm.Attachments.Count > 0)
-                    {
-
-                        for (int i = 0; i < NoteItm.Attachments.Count; i++)
-                        {
-                            TORTEZA.SysMessagingItems.Attachment objSysAttachment = (TORTEZA.SysMessagingItems.Attachment)NoteItm.Attachments[i];
-                            if (objSysAttachment != null && !objSysAttachment.IsEmbeded)
-                            {
-                                //write files in temp folder
-                                string szTmpFilePath = m_strTempFolderPath;
-                                string fileName = string.Empty;
-                                if (!string.IsNullOrEmpty(objSysAttachment.FileName))
-                                {
-                                    fileName = objSysAttachment.FileName;
-                                }
-                                else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
-                                {
-                                    fileName = objSysAttachment.DisplayName;
-                                }
-                                else if (!string.IsNullOrEmpty(objSysAttachment.Extension))
-                                {
-                                    fileName = "Sys_Recovered" + objSysAttachment.Extension;
-                                }
-                                else
-                                {
-                                    fileName = "Sys_Recovered";
-                                }
-                                fileName = removeInvalidChar(fileName);
-                                if (!string.IsNullOrEmpty(objSysAttachment.FileName))
-                                {
-                                    szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                }
-                                else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
-                                {
-                                    szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                }
-                                else
-                                {
-                                    szTmpFilePath += Path.DirectorySeparatorChar + fileName;
-                                }
-                                byte[] byt = objSysAttachment.AsArray;
-                                System.IO.File.WriteAllBytes(szTmpFilePath, byt);
-                                objNote.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
-                                if (File.Exists(szTmpFilePath))
-                                    File.Delete(szTmpFilePath);
-                            }
-                            else
-                            {
-                                object op_parentobject = objNote;
-                                Redemption.RDOAttachment op_prdoAttach = null;
-                                MapToRDOEmbeddedAttachmentObject("torteza.sysmessagingitems.noteitem", ref op_parentobject, ref op_prdoAttach, objSysAttachment);
-
-                                if (op_prdoAttach != null)
-                                {
-                                    Marshal.ReleaseComObject(op_prdoAttach);
-                                    op_prdoAttach = null;
-                                }
-
-                                op_parentobject = null;
-                            }
-                            objSysAttachment = null;
-                        }
-                    }
-
-                    #endregion Attachments
-                }
-                catch (Exception ex)
-                {
-                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception while setting property :" + ex);
-                }
+                NoteItemToRDONote(NoteItm, ref objNote);
                 while (DiskFullContinue)
                 {
                     try
@@ -2472,6 +2395,211 @@ namespace PSTWriter
         }
 
         /// <summary>
+        /// Maps the fields and attachments of a sticky note to a Redemption note.
+        /// </summary>
+        /// <param name="NoteItm">SYSObject.</param>
+        /// <param name="objNote">PST Object.</param>
+        private void NoteItemToRDONote(SysMessaging.NoteItem NoteItm, ref Redemption.RDONoteItem objNote)
+        {
+            string strLocalMethodName = "NoteItemToRDONote";
+
+            try
+            {
+
+                objNote.AlternateRecipientAllowed = NoteItm.AlternateRecipientAllowed;
+                objNote.AutoForwarded = NoteItm.AutoForwarded;
+                objNote.BCC = NoteItm.BCC;
+
+                if (NoteItm.Subject == null)
+                {
+                    objNote.Subject = string.Empty;
+                }
+                else
+                {
+                    objNote.Subject = NoteItm.Subject;
+                }
+
+                if (!string.IsNullOrEmpty(NoteItm.Body))
+                {
+                    objNote.Body = NoteItm.Body;
+                }
+                objNote.BodyFormat = NoteItm.BodyFormat;
+                try
+                {
+                    objNote.Categories = NoteItm.Categories;
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "error in setting categories", ex);
+                }
+                objNote.CC = NoteItm.CC;
+                objNote.Color = (Redemption.rdoNoteColor)NoteItm.Color;
+                objNote.Companies = NoteItm.Companies;
+                try
+                {
+                    objNote.ConversationIndex = NoteItm.ConversationIndex;
+                }
+                catch 
+                {
+
+                }
+                objNote.ConversationTopic = NoteItm.ConversationTopic;
+                try
+                {
+                    TimeSpan duration = new TimeSpan(05, 30, 00);
+                    if (NoteItm.CreationTime != DateTime.MinValue && NoteItm.CreationTime != DateTime.MaxValue)
+                        objNote["DAV:creationdate"] = NoteItm.CreationTime.Subtract(duration);
+                }
+                catch 
+                {
+
+                }
+                if (NoteItm.DeferredDeliveryTime != DateTime.MinValue && NoteItm.DeferredDeliveryTime != DateTime.MaxValue)
+                    objNote.DeferredDeliveryTime = NoteItm.DeferredDeliveryTime;
+                objNote.DownloadPictures = NoteItm.DownloadPictures;
+                if (NoteItm.ExpiryTime != DateTime.MaxValue && NoteItm.ExpiryTime != DateTime.MinValue)
+                    objNote.ExpiryTime = NoteItm.ExpiryTime;
+                if (NoteItm.FlagDueBy != DateTime.MinValue && NoteItm.FlagDueBy != DateTime.MaxValue)
+                    objNote.FlagDueBy = NoteItm.FlagDueBy;
+                objNote.FlagIcon = NoteItm.FlagIcon;
+                NoteItm.FlagRequest = NoteItm.FlagRequest;
+                objNote.FlagStatus = NoteItm.FlagStatus;
+                objNote.Height = NoteItm.Height;
+                objNote.HidePaperClip = NoteItm.HidePaperClip;
+                if (!string.IsNullOrEmpty(NoteItm.HTMLBody))
+                {
+                    objNote.HTMLBody = NoteItm.HTMLBody;
+                }
+                objNote.Importance = NoteItm.Importance;
+                objNote.InternetCodepage = NoteItm.InternetCodepage;
+                objNote.Left = NoteItm.Left;
+                objNote.Mileage = NoteItm.Mileage;
+                objNote.NoAging = NoteItm.NoAging;
+                objNote.OriginatorDeliveryReportRequested = NoteItm.OriginatorDeliveryReportRequested;
+                objNote.ReadReceiptRequested = NoteItm.ReadReceiptRequested;
+                objNote.ReceivedByEntryID = NoteItm.ReceivedByEntryID;
+                objNote.ReceivedByName = NoteItm.ReceivedByName;
+                objNote.ReceivedOnBehalfOfEntryID = NoteItm.ReceivedOnBehalfOfEntryID;
+                objNote.ReceivedOnBehalfOfName = NoteItm.ReceivedOnBehalfOfName;
+                if (NoteItm.ReceivedTime != DateTime.MaxValue && NoteItm.ReceivedTime != DateTime.MinValue)
+                    objNote.ReceivedTime = NoteItm.ReceivedTime;
+                objNote.RecipientReassignmentProhibited = NoteItm.RecipientReassignmentProhibited;
+                if (NoteItm.ReminderSet)
+                {
+                    objNote.ReminderOverrideDefault = NoteItm.ReminderOverrideDefault;
+                    objNote.ReminderPlaySound = NoteItm.ReminderPlaySound;
+                    objNote.ReminderSet = NoteItm.ReminderSet;
+                    objNote.ReminderSoundFile = NoteItm.ReminderSoundFile;
+                    if (NoteItm.ReminderTime != DateTime.MinValue && NoteItm.ReminderTime != DateTime.MaxValue)
+                        objNote.ReminderTime = NoteItm.ReminderTime;
+                }
+                if (!string.IsNullOrEmpty(NoteItm.RTFBody))
+                {
+                    objNote.RTFBody = NoteItm.RTFBody;
+                }
+                objNote.SenderEmailAddress = NoteItm.SenderEmailAddress;
+                objNote.SenderEmailType = NoteItm.SenderEmailType;
+                objNote.SenderEntryID = NoteItm.SenderEntryID;
+                objNote.SenderName = NoteItm.SenderName;
+                objNote.Sensitivity = NoteItm.Sensitivity;
+                objNote.Sent = NoteItm.Sent;
+                if (NoteItm.SentOn != DateTime.MaxValue && NoteItm.SentOn != DateTime.MinValue)
+                    objNote.SentOn = NoteItm.SentOn;
+                objNote.SentOnBehalfOfEmailAddress = NoteItm.SentOnBehalfOfEmailAddress;
+                objNote.SentOnBehalfOfEmailType = NoteItm.SentOnBehalfOfEmailType;
+                objNote.SentOnBehalfOfEntryID = NoteItm.SentOnBehalfOfEntryID;
+                objNote.SentOnBehalfOfName = NoteItm.SentOnBehalfOfName;
+                objNote.Top = NoteItm.Top;
+                objNote.MessageClass = "IPM.StickyNote";
+                objNote.To = NoteItm.To;
+                objNote.UnRead = NoteItm.UnRead;
+                objNote.VotingOptions = NoteItm.VotingOptions;
+                objNote.VotingResponse = NoteItm.VotingResponse;
+
+                if (NoteItm.FlagStatus >= 0)
+                {
+                    objNote.FlagStatus = NoteItm.FlagStatus;
+                }
+                if (NoteItm.FlagIcon >= 0)
+                {
+                    objNote.FlagIcon = NoteItm.FlagIcon;
+                }
+                if (NoteItm.UnRead)
+                    objNote.UnRead = NoteItm.UnRead;
+                #region Attachments
+                if (NoteItm.Attachments != null && NoteItm.Attachments.Count > 0)
+                {
+
+                    for (int i = 0; i < NoteItm.Attachments.Count; i++)
+                    {
+                        TORTEZA.SysMessagingItems.Attachment objSysAttachment = (TORTEZA.SysMessagingItems.Attachment)NoteItm.Attachments[i];
+                        if (objSysAttachment != null && !objSysAttachment.IsEmbeded)
+                        {
+                            //write files in temp folder
+                            string szTmpFilePath = m_strTempFolderPath;
+                            string fileName = string.Empty;
+                            if (!string.IsNullOrEmpty(objSysAttachment.FileName))
+                            {
+                                fileName = objSysAttachment.FileName;
+                            }
+                            else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
+                            {
+                                fileName = objSysAttachment.DisplayName;
+                            }
+                            else if (!string.IsNullOrEmpty(objSysAttachment.Extension))
+                            {
+                                fileName = "Sys_Recovered" + objSysAttachment.Extension;
+                            }
+                            else
+                            {
+                                fileName = "Sys_Recovered";
+                            }
+                            fileName = removeInvalidChar(fileName);
+                            if (!string.IsNullOrEmpty(objSysAttachment.FileName))
+                            {
+                                szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                            }
+                            else if (!string.IsNullOrEmpty(objSysAttachment.DisplayName))
+                            {
+                                szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                            }
+                            else
+                            {
+                                szTmpFilePath += Path.DirectorySeparatorChar + fileName;
+                            }
+                            byte[] byt = objSysAttachment.AsArray;
+                            System.IO.File.WriteAllBytes(szTmpFilePath, byt);
+                            objNote.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                            if (File.Exists(szTmpFilePath))
+                                File.Delete(szTmpFilePath);
+                        }
+                        else
+                        {
+                            object op_parentobject = objNote;
+                            Redemption.RDOAttachment op_prdoAttach = null;
+                            MapToRDOEmbeddedAttachmentObject("torteza.sysmessagingitems.noteitem", ref op_parentobject, ref op_prdoAttach, objSysAttachment);
+
+                            if (op_prdoAttach != null)
+                            {
+                                Marshal.ReleaseComObject(op_prdoAttach);
+                                op_prdoAttach = null;
+                            }
+
+                            op_parentobject = null;
+                        }
+                        objSysAttachment = null;
+                    }
+                }
+
+                #endregion Attachments
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception while setting property :" + ex);
+            }
+        }
+
+        /// <summary>
         /// create journal item
         /// </summary>
         /// <param name="liTmpJrnl"></param>
@@ -2503,6 +2631,117 @@ namespace PSTWriter
                 try
                 {
                     objJournalItem = (Redemption.RDOJournalItem)(objFolder.Items.Add(Redemption.rdoItemType.olJournalItem));
+                    JournalItemToRDOJrnl(JrnlItm, ref objJournalItem);
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception while setting property :" + ex);
+                }
+
+                while (DiskFullContinue)
+                {
+                    try
+                    {
+                        objJournalItem.Save();
+                        success = true;
+                        break;
+                    }
+                    catch (Exception ex)
+                    {
+                        if (ex.Message.Contains("0x8004060C"))
+                        {
+                            try
+                            {
+                                m_PSTMaxFileSize = splitSizeBasedOnOutlook();
+                                m_MaxSizeExided = true;
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                        if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
+                        {
+                            RaiseOnExportDriveFull();
+                        }
+                        else
+                        {
+                            m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+                            success = false;
+                            break;
+                        }
+                        success = false;
+                    }
+                }
+
+
+                if (!string.IsNullOrEmpty(JrnlItm.RTFBody) && objJournalItem.BodyFormat != Convert.ToInt32(rdoBodyFormat.olFormatRichText))
+                {
+                    using (RichTextBox objRichText = new RichTextBox())
+                    {
+                        objRichText.Rtf = JrnlItm.RTFBody;
+                        objJournalItem.Body = objRichText.Text;
+                        while (DiskFullContinue)
+                        {
+                            try
+                            {
+                                objJournalItem.Save();
+                                success = true;
+                                break;
+                            }
+                            catch (Exception ex)
+                            {
+                                if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
+                                {
+                                    RaiseOnExportDriveFull();
+                                }
+                                else
+                                {
+                                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+                                    success = false;
+                                    break;
+                                }
+                                success = false;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+                if (ex.Message.Contains(" MAPI_E_NOT_ENOUGH_DISK"))
+                {
+                    RaiseOnExportDriveFull();
+                }
+                success = false;
+            }
+            finally
+            {
+                if (objFolder != null)
+                {
+                    Marshal.ReleaseComObject(objFolder);
+                    objFolder = null;
+                }
+                if (objJournalItem != null)
+                {
+                    Marshal.ReleaseComObject(objJournalItem);
+                    objJournalItem = null;
+                }
+                JrnlItm = null;
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// Maps the fields and attachments of a journal entry to a Redemption journal item.
+        /// </summary>
+        /// <param name="JrnlItm">SYSObject.</param>
+        /// <param name="objJournalItem">PST Object.</param>
+        private void JournalItemToRDOJrnl(SysMessaging.JournalItem JrnlItm, ref Redemption.RDOJournalItem objJournalItem)
+        {
+            string strLocalMethodName = "JournalItemToRDOJrnl";
+            try
+            {
                     objJournalItem.AlternateRecipientAllowed = JrnlItm.AlternateRecipientAllowed;
                     //setting autoforwarded
                     objJournalItem.AutoForwarded = JrnlItm.AutoForwarded;
@@ -2702,104 +2941,11 @@ namespace PSTWriter
                         }
                     }
                     #endregion Attachments
-                }
-                catch (Exception ex)
-                {
-                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception while setting property :" + ex);
-                }
-
-                while (DiskFullContinue)
-                {
-                    try
-                    {
-                        objJournalItem.Save();
-                        success = true;
-                        break;
-                    }
-                    catch (Exception ex)
-                    {
-                        if (ex.Message.Contains("0x8004060C"))
-                        {
-                            try
-                            {
-                                m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
-                            }
-                            catch (Exception)
-                            {
-                            }
-                        }
-                        if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
-                        {
-                            RaiseOnExportDriveFull();
-                        }
-                        else
-                        {
-                            m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
-                            success = false;
-                            break;
-                        }
-                        success = false;
-                    }
-                }
-
-
-                if (!string.IsNullOrEmpty(JrnlItm.RTFBody) && objJournalItem.BodyFormat != Convert.ToInt32(rdoBodyFormat.olFormatRichText))
-                {
-                    using (RichTextBox objRichText = new RichTextBox())
-                    {
-                        objRichText.Rtf = JrnlItm.RTFBody;
-                        objJournalItem.Body = objRichText.Text;
-                        while (DiskFullContinue)
-                        {
-                            try
-                            {
-                                objJournalItem.Save();
-                                success = true;
-                                break;
-                            }
-                            catch (Exception ex)
-                            {
-                                if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
-                                {
-                                    RaiseOnExportDriveFull();
-                                }
-                                else
-                                {
-                                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
-                                    success = false;
-                                    break;
-                                }
-                                success = false;
-                            }
-                        }
-                    }
-                }
             }
             catch (Exception ex)
             {
-                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
-                if (ex.Message.Contains(" MAPI_E_NOT_ENOUGH_DISK"))
-                {
-                    RaiseOnExportDriveFull();
-                }
-                success = false;
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, " Exception while setting property :" + ex);
             }
-            finally
-            {
-                if (objFolder != null)
-                {
-                    Marshal.ReleaseComObject(objFolder);
-                    objFolder = null;
-                }
-                if (objJournalItem != null)
-                {
-                    Marshal.ReleaseComObject(objJournalItem);
-                    objJournalItem = null;
-                }
-                JrnlItm = null;
-            }
-            return success;
         }
 
         /// <summary>
@@ -3279,6 +3425,47 @@ namespace PSTWriter
         }
 
         /// <summary>
+        /// Maps the name, fields and members of a distribution list to a Redemption distribution list.
+        /// </summary>
+        /// <param name="f_objDistList">SYSObject.</param>
+        /// <param name="f_objRDODistList">PST Object.</param>
+        private void DistListItemToRDODistLst(SysMessaging.DistListItem f_objDistList, ref Redemption.RDODistListItem f_objRDODistList)
+        {
+            string strLocalMethodName = "DistListItemToRDODistLst";
+            try
+            {
+                f_objRDODistList.MessageClass = "IPM.DistList";
+                f_objRDODistList.DLName = f_objDistList.DLName;
+                f_objRDODistList.Subject = f_objDistList.Subject;
+                if (!string.IsNullOrEmpty(f_objDistList.Body))
+                    f_objRDODistList.Body = f_objDistList.Body;
+                try
+                {
+                    f_objRDODistList.Categories = f_objDistList.Categories;
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "error in setting categories", ex);
+                }
+                if (f_objDistList.Importance >= 0 && f_objDistList.Importance <= 2)
+                    f_objRDODistList.Importance = f_objDistList.Importance;
+                f_objRDODistList.Sensitivity = f_objDistList.Sensitivity;
+                f_objRDODistList.UnRead = f_objDistList.UnRead;
+                if (f_objDistList.Members != null)
+                {
+                    foreach (SysMessaging.ContactItem objMember in f_objDistList.Members)
+                    {
+                        f_objRDODistList.AddMemberEx(objMember.FullName, objMember.Email1Address, "SMTP");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+            }
+        }
+
+        /// <summary>
         /// convert attachment name to small size.
         /// </summary>
         /// <param name="attachName"></param>
@@ -3455,7 +3642,7 @@ namespace PSTWriter
                         objEmbeddedCont = (Redemption.RDOContactItem)pstItems.Add(Redemption.rdoItemType.olContactItem);
                         objSysCont = (TORTEZA.SysMessagingItems.ContactItem)attach.EmbeddedMessage;
                         objSysCont.UnRead = false;
-                        ContactItemToRDOCont(objSysCont, ref objEmbeddedCont);
+                        SetContactProperties(objSysCont, ref objEmbeddedCont);
                         objEmbeddedCont.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
@@ -4374,6 +4561,135 @@ namespace PSTWriter
                 }
             }
             return success;
+        }
+
+        /// <summary>
+        /// Maps the fields and attachments of a mail to a Redemption mail, when its EML file can't be imported.
+        /// </summary>
+        /// <param name="f_objMail">SYSObject.</param>
+        /// <param name="f_objRDOMail">PST Object.</param>
+        /// <param name="isDraft">A draft is not marked as sent: its creation time stands for its sent time.</param>
+        private void EmailItemToRDOMail(SysMessaging.Mail f_objMail, ref Redemption.RDOMail f_objRDOMail, bool isDraft)
+        {
+            string strLocalMethodName = "EmailItemToRDOMail";
+            try
+            {
+                f_objRDOMail.MessageClass = "IPM.Note";
+                f_objRDOMail.Subject = f_objMail.Subject;
+                f_objRDOMail.SenderName = f_objMail.SenderName;
+                f_objRDOMail.SenderEmailAddress = f_objMail.SenderEmailAddress;
+                f_objRDOMail.SenderEmailType = f_objMail.SenderEmailType;
+                f_objRDOMail.SentOnBehalfOfName = f_objMail.SentOnBehalfOfName;
+                f_objRDOMail.To = f_objMail.To;
+                f_objRDOMail.CC = f_objMail.CC;
+                f_objRDOMail.BCC = f_objMail.BCC;
+                if (!string.IsNullOrEmpty(f_objMail.Body))
+                    f_objRDOMail.Body = f_objMail.Body;
+                if (!string.IsNullOrEmpty(f_objMail.HTMLBody))
+                    f_objRDOMail.HTMLBody = f_objMail.HTMLBody;
+                if (!string.IsNullOrEmpty(f_objMail.RTFBody))
+                    f_objRDOMail.RTFBody = f_objMail.RTFBody;
+                if (f_objMail.SentOn != DateTime.MinValue && f_objMail.SentOn != DateTime.MaxValue)
+                    f_objRDOMail.SentOn = f_objMail.SentOn;
+                if (f_objMail.ReceivedDateTime != DateTime.MinValue && f_objMail.ReceivedDateTime != DateTime.MaxValue)
+                    f_objRDOMail.ReceivedTime = f_objMail.ReceivedDateTime;
+                if (f_objMail.ExpiryTime != DateTime.MinValue && f_objMail.ExpiryTime != DateTime.MaxValue)
+                    f_objRDOMail.ExpiryTime = f_objMail.ExpiryTime;
+                if (!string.IsNullOrEmpty(f_objMail.FlagRequest))
+                {
+                    f_objRDOMail.FlagRequest = f_objMail.FlagRequest;
+                    if (f_objMail.FlagDueBy != DateTime.MinValue && f_objMail.FlagDueBy != DateTime.MaxValue)
+                        f_objRDOMail.FlagDueBy = f_objMail.FlagDueBy;
+                }
+                if (f_objMail.FlagStatus >= 0)
+                    f_objRDOMail.FlagStatus = f_objMail.FlagStatus;
+                if (f_objMail.FlagIcon >= 0)
+                    f_objRDOMail.FlagIcon = f_objMail.FlagIcon;
+                f_objRDOMail.UnRead = f_objMail.UnRead;
+                if (f_objMail.ReminderSet)
+                {
+                    f_objRDOMail.ReminderSet = true;
+                    if (f_objMail.ReminderTime != DateTime.MinValue && f_objMail.ReminderTime != DateTime.MaxValue)
+                        f_objRDOMail.ReminderTime = f_objMail.ReminderTime;
+                }
+                if (f_objMail.Importance >= 0 && f_objMail.Importance <= 2)
+                    f_objRDOMail.Importance = f_objMail.Importance;
+                f_objRDOMail.Sensitivity = f_objMail.Sensitivity;
+                try
+                {
+                    f_objRDOMail.Categories = f_objMail.Categories;
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, "error in setting categories", ex);
+                }
+                f_objRDOMail.ReadReceiptRequested = f_objMail.ReadReceiptRequested;
+                f_objRDOMail.OriginatorDeliveryReportRequested = f_objMail.OriginatorDeliveryReportRequested;
+                if (!isDraft)
+                    f_objRDOMail.Sent = true;
+                else if (f_objMail.CreationTime != DateTime.MinValue && f_objMail.CreationTime != DateTime.MaxValue)
+                    f_objRDOMail.SentOn = f_objMail.CreationTime;
+                AddAttachmentsToRDOItem("torteza.sysmessagingitems.mail", f_objRDOMail, f_objRDOMail.Attachments, f_objMail.Attachments);
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
+            }
+        }
+
+        /// <summary>
+        /// Adds an item's attachments to a Redemption item: files through the temp folder, embedded items as .msg files.
+        /// </summary>
+        /// <param name="iCallerType">The kind of the parent item, as MapToRDOEmbeddedAttachmentObject takes it.</param>
+        /// <param name="p_ParentObject">The Redemption item.</param>
+        /// <param name="p_objRDOAttachments">The Redemption item's attachments.</param>
+        /// <param name="p_objAttachments">The item's attachments.</param>
+        private void AddAttachmentsToRDOItem(string iCallerType, object p_ParentObject, Redemption.RDOAttachments p_objRDOAttachments, ArrayList p_objAttachments)
+        {
+            if (p_objAttachments == null)
+            {
+                return;
+            }
+            for (int i = 0; i < p_objAttachments.Count; i++)
+            {
+                Redemption.RDOAttachment objAttach = null;
+                try
+                {
+                    TORTEZA.SysMessagingItems.Attachment objSysAttachment = (TORTEZA.SysMessagingItems.Attachment)p_objAttachments[i];
+                    if (objSysAttachment == null)
+                    {
+                        continue;
+                    }
+                    if (objSysAttachment.IsEmbeded && !objSysAttachment.IsOLEObject)
+                    {
+                        MapToRDOEmbeddedAttachmentObject(iCallerType, ref p_ParentObject, ref objAttach, objSysAttachment);
+                    }
+                    else
+                    {
+                        //write files in temp folder
+                        string fileName = !string.IsNullOrEmpty(objSysAttachment.FileName) ? objSysAttachment.FileName
+                            : !string.IsNullOrEmpty(objSysAttachment.DisplayName) ? objSysAttachment.DisplayName : "Sys_Recovered" + objSysAttachment.Extension;
+                        string szTmpFilePath = m_strTempFolderPath + Path.DirectorySeparatorChar + removeInvalidChar(fileName);
+                        System.IO.File.WriteAllBytes(szTmpFilePath, objSysAttachment.AsArray);
+                        objAttach = p_objRDOAttachments.Add(szTmpFilePath, objSysAttachment.IsOLEObject ? Redemption.rdoAttachmentType.olOLE : Redemption.rdoAttachmentType.olByValue, objSysAttachment.Position, objSysAttachment.FileName);
+                        objAttach.Save();
+                        if (File.Exists(szTmpFilePath))
+                            File.Delete(szTmpFilePath);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    m_objLogFile.LogError("RedemptionWriter", "AddAttachmentsToRDOItem", "While adding attachment :: ", ex);
+                }
+                finally
+                {
+                    if (objAttach != null)
+                    {
+                        Marshal.ReleaseComObject(objAttach);
+                        objAttach = null;
+                    }
+                }
+            }
         }
 
         /// <summary>
