@@ -69,6 +69,34 @@ namespace Redemption
         }
 
         /// <summary>
+        /// Adds an element named p_strElementName holding the properties of each object.
+        /// </summary>
+        internal static void WriteBags(XElement p_objElement, string p_strElementName, IEnumerable<PropertyBag> p_objBags)
+        {
+            foreach (PropertyBag objBag in p_objBags)
+            {
+                XElement objBagElement = new XElement(p_strElementName);
+                objBag.WriteProperties(objBagElement);
+                p_objElement.Add(objBagElement);
+            }
+        }
+
+        /// <summary>
+        /// Reads the objects that WriteBags wrote.
+        /// </summary>
+        internal static List<T> ReadBags<T>(XElement p_objElement, string p_strElementName) where T : PropertyBag, new()
+        {
+            List<T> objBags = new List<T>();
+            foreach (XElement objBagElement in p_objElement.Elements(p_strElementName))
+            {
+                T objBag = new T();
+                objBag.ReadProperties(objBagElement);
+                objBags.Add(objBag);
+            }
+            return objBags;
+        }
+
+        /// <summary>
         /// Adds an element named p_strElementName, with the name, type and text of each value.
         /// </summary>
         internal static void WriteValues(XElement p_objElement, string p_strElementName, Dictionary<string, object> p_objValues)

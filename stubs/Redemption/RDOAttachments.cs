@@ -63,22 +63,12 @@ namespace Redemption
 
         internal void WriteXml(XElement p_objItem)
         {
-            foreach (RDOAttachment objAttachment in m_objAttachments)
-            {
-                XElement objElement = new XElement("Attachment");
-                objAttachment.WriteProperties(objElement);
-                p_objItem.Add(objElement);
-            }
+            PropertyBag.WriteBags(p_objItem, "Attachment", m_objAttachments);
         }
 
         internal void ReadXml(XElement p_objItem)
         {
-            foreach (XElement objElement in p_objItem.Elements("Attachment"))
-            {
-                RDOAttachment objAttachment = new RDOAttachment();
-                objAttachment.ReadProperties(objElement);
-                m_objAttachments.Add(objAttachment);
-            }
+            m_objAttachments.AddRange(PropertyBag.ReadBags<RDOAttachment>(p_objItem, "Attachment"));
         }
     }
 
@@ -146,22 +136,12 @@ namespace Redemption
 
         internal void WriteXml(XElement p_objItem)
         {
-            foreach (RDOUserProperty objProperty in m_objProperties)
-            {
-                XElement objElement = new XElement("UserProperty");
-                objProperty.WriteProperties(objElement);
-                p_objItem.Add(objElement);
-            }
+            PropertyBag.WriteBags(p_objItem, "UserProperty", m_objProperties);
         }
 
         internal void ReadXml(XElement p_objItem)
         {
-            foreach (XElement objElement in p_objItem.Elements("UserProperty"))
-            {
-                RDOUserProperty objProperty = new RDOUserProperty();
-                objProperty.ReadProperties(objElement);
-                m_objProperties.Add(objProperty);
-            }
+            m_objProperties.AddRange(PropertyBag.ReadBags<RDOUserProperty>(p_objItem, "UserProperty"));
         }
     }
 

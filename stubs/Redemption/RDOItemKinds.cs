@@ -288,19 +288,13 @@ namespace Redemption
         {
             if (m_objRecurrencePattern != null)
             {
-                XElement objPattern = new XElement("RecurrencePattern");
-                m_objRecurrencePattern.WriteProperties(objPattern);
-                p_objElement.Add(objPattern);
+                WriteBags(p_objElement, "RecurrencePattern", new[] { m_objRecurrencePattern });
             }
         }
 
         internal override void ReadContent(XElement p_objElement)
         {
-            XElement objPattern = p_objElement.Element("RecurrencePattern");
-            if (objPattern != null)
-            {
-                GetRecurrencePattern().ReadProperties(objPattern);
-            }
+            m_objRecurrencePattern = ReadBags<RDORecurrencePattern>(p_objElement, "RecurrencePattern").SingleOrDefault();
         }
     }
 
@@ -368,22 +362,12 @@ namespace Redemption
 
         internal override void WriteContent(XElement p_objElement)
         {
-            foreach (RDOAddressEntry objMember in m_objMembers)
-            {
-                XElement objElement = new XElement("Member");
-                objMember.WriteProperties(objElement);
-                p_objElement.Add(objElement);
-            }
+            WriteBags(p_objElement, "Member", m_objMembers);
         }
 
         internal override void ReadContent(XElement p_objElement)
         {
-            foreach (XElement objElement in p_objElement.Elements("Member"))
-            {
-                RDOAddressEntry objMember = new RDOAddressEntry();
-                objMember.ReadProperties(objElement);
-                m_objMembers.Add(objMember);
-            }
+            m_objMembers.AddRange(ReadBags<RDOAddressEntry>(p_objElement, "Member"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
@@ -36,13 +37,16 @@ namespace PSTWriter.Tests
             string strPath = TempPath("Export.pst");
             IWriter objWriter = CreateWriter(strPath);
             Assert.True(objWriter.AddFolder(MakeFolder(@"\Archive")));
+            Assert.True(AddItem(objWriter, MakeFolder(@"\Archive"), new NoteItem { Subject = "Kept", Color = 2 }));
             objWriter.Release();
 
             IWriter objAppender = CreateWriter(strPath, Mode.APPEND);
             Assert.True(objAppender.AddFolder(MakeFolder(@"\Later")));
             objAppender.Release();
 
-            Assert.NotNull(StoreFolder(strPath, "Archive"));
+            XElement objKept = SingleItem(strPath, "Archive");
+            Assert.Equal("Kept", Value(objKept, "Subject"));
+            Assert.Equal("2", Value(objKept, "Color"));
             Assert.NotNull(StoreFolder(strPath, "Later"));
             Assert.False(File.Exists(TempPath("Export(1).pst")));
         }
