@@ -44,6 +44,7 @@ namespace PSTWriter.Tests
             XElement objItem = SingleItem(strPath, "Inbox");
             Assert.Equal("Dan Sender", Value(objItem, "SenderName"));
             Assert.Equal("dan@example.com", Value(objItem, "SenderEmailAddress"));
+            Assert.NotNull(Value(objItem, "SenderEntryID"));
             Assert.Equal("erin@example.com", Value(objItem, "To"));
             Assert.Equal("frank@example.com", Value(objItem, "CC"));
             Assert.Equal("Budget", Value(objItem, "Subject"));

@@ -127,7 +127,11 @@ END:VCARD
                 HomeAddressPostOfficeBox = "PO Box 42",
                 m_objCustomPropertiesHash = new Hashtable { { "Team", "Blue" } },
                 m_objCustomPropertiesDataType = new Dictionary<string, int> { { "Team", 9 } },
-                Attachments = new ArrayList { new Attachment { FileName = "notes.txt", AsArray = Encoding.UTF8.GetBytes("some notes") } }
+                Attachments = new ArrayList
+                {
+                    new Attachment { FileName = "notes.txt", AsArray = Encoding.UTF8.GetBytes("some notes") },
+                    new Attachment { FileName = "dora.jpg", AsArray = new byte[] { 1, 2, 3 }, AttachmentContactPhoto = true }
+                }
             };
 
             Assert.True(AddItem(objWriter, MakeFolder(@"\Contacts", FolderType.IPM_Contact), objContact));
@@ -141,7 +145,7 @@ END:VCARD
             XElement objUserProperty = Assert.Single(objItem.Elements("UserProperty"));
             Assert.Equal("Team", Value(objUserProperty, "Name"));
             Assert.Equal("Blue", Value(objUserProperty, "Value"));
-            Assert.Equal("notes.txt", Value(Assert.Single(objItem.Elements("Attachment")), "FileName"));
+            Assert.Equal(new[] { "notes.txt", "ContactPicture.jpg" }, objItem.Elements("Attachment").Select(a => Value(a, "FileName")));
         }
 
         [Fact]

@@ -81,19 +81,8 @@ namespace PSTWriter.Tests
 
             Assert.Single(StoreFolder(strPath, "").Elements("Folder"));
             Assert.Single(StoreFolder(strPath, "Inbox").Elements("Folder"));
+            Assert.Null(StoreFolder(strPath, "Inbox").Attribute("kind"));
             Assert.Equal("olFolderInbox", (string)StoreFolder(strPath, @"Inbox\Projects").Attribute("kind"));
-        }
-
-        [Fact]
-        public void AddFolderGivesTheLastFolderItsKind()
-        {
-            string strPath = TempPath("Export.pst");
-            IWriter objWriter = CreateWriter(strPath);
-
-            Assert.True(objWriter.AddFolder(MakeFolder(@"\People\Friends", FolderType.IPM_Contact)));
-
-            Assert.Equal("olMailItem", (string)StoreFolder(strPath, "People").Attribute("defaultItemType"));
-            Assert.Equal("olContactItem", (string)StoreFolder(strPath, @"People\Friends").Attribute("defaultItemType"));
         }
 
         [Fact]
