@@ -125,6 +125,7 @@ END:VCARD
                 Email1Address = "dora@example.com",
                 HomeAddressPostalCode = "12345",
                 HomeAddressPostOfficeBox = "PO Box 42",
+                ExpiryTime = DateTime.MaxValue,
                 m_objCustomPropertiesHash = new Hashtable { { "Team", "Blue" } },
                 m_objCustomPropertiesDataType = new Dictionary<string, int> { { "Team", 9 } },
                 Attachments = new ArrayList
@@ -210,6 +211,23 @@ END:VCALENDAR
             Assert.Equal(((int)(Redemption.rdoDayOfWeekMask.olMonday | Redemption.rdoDayOfWeekMask.olWednesday)).ToString(), Value(objPattern, "DayOfWeekMask"));
             Assert.True(Directory.Exists(TempPath("Attachments")));
             Assert.Empty(Directory.GetFiles(TempPath("Attachments")));
+
+            Recurrence objMonthly = new Recurrence { RecurrencePattern = RecType.TaskRecursMonthly, MonthlyRecurrence = new MonthlyRecurrence { Interval = 1 } };
+            Recurrence objYearly = new Recurrence { RecurrencePattern = RecType.TaskRecursYearly, YearlyRecurrence = new YearlyRecurrence { Interval = 1, DayOfMonth = "5" } };
+            foreach (Recurrence objRecurrence in new[] { objMonthly, objYearly })
+            {
+                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = objRecurrence.RecurrencePattern.ToString(), IsRecurring = true, ObjectRecurrence = objRecurrence }));
+            }
+            objMonthly.MonthlyRecurrence.RecSubType = objYearly.YearlyRecurrence.RecSubType = RecSubType.DayOfTheMonthBased;
+            foreach (Recurrence objRecurrence in new[] { objMonthly, objYearly })
+            {
+                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = objRecurrence.RecurrencePattern + "Nth", IsRecurring = true, ObjectRecurrence = objRecurrence }));
+            }
+            Dictionary<string, string> objTypes = StoreFolder(strPath, "Tasks").Elements("Item").ToDictionary(i => Value(i, "Subject"), i => Value(i.Element("RecurrencePattern"), "RecurrenceType"));
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthly).ToString(), objTypes["TaskRecursMonthly"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearly).ToString(), objTypes["TaskRecursYearly"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthNth).ToString(), objTypes["TaskRecursMonthlyNth"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearNth).ToString(), objTypes["TaskRecursYearlyNth"]);
         }
 
         [Fact]

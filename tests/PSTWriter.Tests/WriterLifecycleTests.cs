@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -24,9 +25,15 @@ namespace PSTWriter.Tests
             Assert.True(File.Exists(strPath));
             Assert.Equal("Top of Personal Folders", (string)StoreFolder(strPath, "").Attribute("name"));
 
-            IWriter objSecond = CreateWriter(strPath);
+            Assert.True(AddItem(objFirst, MakeFolder(@"\Notes", FolderType.IPM_StickyNotes), new NoteItem { Body = new string('x', 4096) }));
+            List<ExportFileInfo> objChanges = new List<ExportFileInfo>();
+            IWriter objSecond = CreateWriter(strPath, p_lSizeLimit: new FileInfo(strPath).Length);
+            objSecond.onExportFileNameChanged += objChanges.Add;
             Assert.True(File.Exists(TempPath("Export(1).pst")));
             Assert.NotEqual(objFirst.GetWriterID(), objSecond.GetWriterID());
+            Assert.True(AddItem(objSecond, MakeFolder(@"\Notes", FolderType.IPM_StickyNotes), new NoteItem { Subject = "Small" }));
+            Assert.Equal("Small", Value(SingleItem(TempPath("Export(1).pst"), "Notes"), "Subject"));
+            Assert.Empty(objChanges);
             objFirst.Release();
             objSecond.Release();
         }

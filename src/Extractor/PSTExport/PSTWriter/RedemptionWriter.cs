@@ -49,7 +49,7 @@ namespace PSTWriter
             this.m_splitPstCount = 1;
             this.m_PSTMaxFileSize = TORTEZA.PSTWriter.CommonMessageLiterals.PSTMaxFileSizeLimit;
             CreatePST(p_filePath,p_PSTFileMode, p_FileFormat);
-            this.m_pstFileName = p_filePath;
+            this.m_pstFileName = m_pstFileName ?? p_filePath;
             this.m_originalPSTFileName = p_filePath;
 
             this.m_PSTMaxFileSize = p_PSTMaxFileSize;
@@ -99,7 +99,7 @@ namespace PSTWriter
             this.m_PSTMaxFileSize = TORTEZA.PSTWriter.CommonMessageLiterals.PSTMaxFileSizeLimit;
             CreatePST(p_filePath, p_PSTFileMode,0);
 
-            this.m_pstFileName = p_filePath;
+            this.m_pstFileName = m_pstFileName ?? p_filePath;
             this.m_originalPSTFileName = p_filePath;
 
             this.m_PSTMaxFileSize = p_PSTMaxFileSize;
@@ -173,6 +173,7 @@ namespace PSTWriter
                             p_FileFormat =2;
                         }
                         m_RDOPstStoreDest = m_RDOSessionForDest.LogonPstStore(fileName2, p_FileFormat, strProfileName);
+                        m_pstFileName = fileName2;
                         m_RDOPstStoreDest.ValidateIPMTree();
                         m_RDOFolderDest = m_RDOPstStoreDest.IPMRootFolder;
                     }
@@ -1354,10 +1355,10 @@ namespace PSTWriter
                 f_objRDOContact.FlagStatus = f_contactItem.FlagStatus;
                 f_objRDOContact.ReferredBy = f_contactItem.ReferredBy;
              
-                if (f_contactItem.ExpiryTime > DateTime.MinValue)
+                if (f_contactItem.ExpiryTime > DateTime.MinValue && f_contactItem.ExpiryTime != DateTime.MaxValue)
                     f_objRDOContact.ExpiryTime = f_contactItem.ExpiryTime.AddDays(1);
 
-                if (f_contactItem.TaskStartTime > DateTime.MinValue)
+                if (f_contactItem.TaskStartTime > DateTime.MinValue && f_contactItem.TaskStartTime != DateTime.MaxValue)
                     f_objRDOContact["http://schemas.microsoft.com/mapi/id/{00062003-0000-0000-C000-000000000046}/81040040"] = f_contactItem.TaskStartTime.AddDays(1);
 
                 f_objRDOContact["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/8586001F"] = f_contactItem.Contacts; 
@@ -2135,9 +2136,9 @@ namespace PSTWriter
                                     if (TaskItm.ObjectRecurrence.MonthlyRecurrence != null)
                                     {
                                         if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DateBased)//monthly recurrence
-                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthNth;
-                                        else if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//nth weedkday of month recurrence
                                             objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthly;
+                                        else if (objTempRecur.MonthlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//nth weedkday of month recurrence
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursMonthNth;
                                         //setting the interval i.e., gap for recurrence
                                         if (objTempRecur.MonthlyRecurrence.Interval > 0)
                                             objRecurrencePattern.Interval = objTempRecur.MonthlyRecurrence.Interval;
@@ -2176,9 +2177,9 @@ namespace PSTWriter
                                         int instance = 0;
                                         int weekDaysInNumber = 0;
                                         if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DateBased)//yearly recurrence based on date
-                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearNth;
-                                        else if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//yearly recurrence based on day of the month
                                             objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearly;
+                                        else if (objTempRecur.YearlyRecurrence.RecSubType == RecSubType.DayOfTheMonthBased)//yearly recurrence based on day of the month
+                                            objRecurrencePattern.RecurrenceType = Redemption.rdoRecurrenceType.olRecursYearNth;
                                         //setting no. of recurrences
                                         if (objTempRecur.YearlyRecurrence.Occurrence < 1000 && objTempRecur.YearlyRecurrence.Occurrence > 0 && objTempRecur.YearlyRecurrence.EndAfter)
                                             objRecurrencePattern.Occurrences = objTempRecur.YearlyRecurrence.Occurrence;
