@@ -37,7 +37,7 @@ namespace PSTWriter
 
         System.Guid m_guid;
 
-        string m_strTempFolderPath;
+        string m_strTempFolderPath = "Attachments";
         bool m_MaxSizeExided = false;
         /// <summary>
         /// Creates a writer for a PST file.
@@ -90,6 +90,7 @@ namespace PSTWriter
             }
             catch (Exception ex)
             {
+                m_objLogFile.LogError("RedemptionWriter", "CreateOutlookProfileLogon", ex);
             }
         }
 
@@ -360,6 +361,7 @@ namespace PSTWriter
                 foreach (TORTEZA.SysMessagingItems.GenericMessageItem objItem in p_objItems)
                 {
                     ItemInfo objInfo = new ItemInfo();
+                    success = false;
                     strFolderPath = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                     objInfo.FolderPath = strFolderPathWithoutSplit;
                     objInfo.ReaderID = strFolderPath;
@@ -412,6 +414,7 @@ namespace PSTWriter
                     for (int i = 0; i < p_objParams.Length; i++)
                     {
                         ItemInfo objInfo = new ItemInfo();
+                        success = false;
                         strFolderPath = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                         objInfo.FolderPath = strFolderPathWithoutSplit;
                         objInfo.ReaderID = strFolderPath;
@@ -602,6 +605,10 @@ namespace PSTWriter
             long _Size = 0;
             SplitPSTIfMaxSizeExceeded(f_messageItem, out _Size);
             DiskFullContinue = true;
+            if (!Directory.Exists(m_strTempFolderPath))
+            {
+                Directory.CreateDirectory(m_strTempFolderPath);
+            }
             switch (f_messageItem.m_objIPMClassType)
             {
                 case SysMessaging.IPMClassType.IPM_Message:
@@ -1846,7 +1853,7 @@ namespace PSTWriter
                     if (TaskItm.FlagDueBy != DateTime.MinValue && TaskItm.FlagDueBy != DateTime.MaxValue)
                         objTaskItm.FlagDueBy = TaskItm.FlagDueBy;
                     objTaskItm.FlagIcon = TaskItm.FlagIcon;
-                    TaskItm.FlagRequest = TaskItm.FlagRequest;
+                    objTaskItm.FlagRequest = TaskItm.FlagRequest;
                     objTaskItm.FlagStatus = TaskItm.FlagStatus;
                 }
                 objTaskItm.HidePaperClip = TaskItm.HidePaperClip;
@@ -2447,7 +2454,7 @@ namespace PSTWriter
                 objNote.ConversationTopic = NoteItm.ConversationTopic;
                 try
                 {
-                    TimeSpan duration = new TimeSpan(05, 30, 00);
+                    TimeSpan duration = TimeZoneInfo.Local.GetUtcOffset(NoteItm.CreationTime);
                     if (NoteItm.CreationTime != DateTime.MinValue && NoteItm.CreationTime != DateTime.MaxValue)
                         objNote["DAV:creationdate"] = NoteItm.CreationTime.Subtract(duration);
                 }
@@ -2463,7 +2470,7 @@ namespace PSTWriter
                 if (NoteItm.FlagDueBy != DateTime.MinValue && NoteItm.FlagDueBy != DateTime.MaxValue)
                     objNote.FlagDueBy = NoteItm.FlagDueBy;
                 objNote.FlagIcon = NoteItm.FlagIcon;
-                NoteItm.FlagRequest = NoteItm.FlagRequest;
+                objNote.FlagRequest = NoteItm.FlagRequest;
                 objNote.FlagStatus = NoteItm.FlagStatus;
                 objNote.Height = NoteItm.Height;
                 objNote.HidePaperClip = NoteItm.HidePaperClip;
@@ -2784,7 +2791,7 @@ namespace PSTWriter
                     if (JrnlItm.FlagDueBy != DateTime.MinValue && JrnlItm.FlagDueBy != DateTime.MaxValue)
                         objJournalItem.FlagDueBy = JrnlItm.FlagDueBy;
                     objJournalItem.FlagIcon = JrnlItm.FlagIcon;
-                    JrnlItm.FlagRequest = JrnlItm.FlagRequest;
+                    objJournalItem.FlagRequest = JrnlItm.FlagRequest;
                     objJournalItem.FlagStatus = JrnlItm.FlagStatus;
                     objJournalItem.HidePaperClip = JrnlItm.HidePaperClip;
                     objJournalItem.Importance = JrnlItm.Importance;
@@ -3086,7 +3093,7 @@ namespace PSTWriter
                 subFolderName = null;
                 strFolderName = null;
 
-                if (tempFolder != null)
+                if (tempFolder != null && tempFolder != _iFd && tempFolder != m_RDOFolderDest)
                 {
                     Marshal.ReleaseComObject(tempFolder);
                     tempFolder = null;
@@ -4141,6 +4148,7 @@ namespace PSTWriter
             Redemption.RDOAddressEntry rdoAdrEntry = null;
 
             Redemption.RDOUserProperties propsSys = null;
+            Redemption.RDOFolder objDestFolder1 = null;
 
             p_NewPstFileName = p_pstFileName;
 
@@ -4148,7 +4156,6 @@ namespace PSTWriter
             {
                 try
                 {
-                    Redemption.RDOFolder objDestFolder1 = null;
                     string filecount = p_tmpEmlPath;
                     objDestFolder1 = CreateFolderIfNotPresent(p_folderName);
                     pstItems = objDestFolder1.Items;
@@ -4206,11 +4213,6 @@ namespace PSTWriter
                         #endregion
 
                         #region WRITE EMAIL AND THEN CHECK FOR HASH DUPLICATES
-
-                        string hashcode = GetNoteMD5Hash(objMailOptimized);
-
-                        propsSys = objMailOptimized.UserProperties;
-                        propsSys.Add("SysUserProp", Redemption.rdoUserPropertyType.olText, null, null).Value = hashcode;
 
                         if (objMailOptimized != null)
                         {
@@ -4433,6 +4435,11 @@ namespace PSTWriter
                             }
                         }
 
+                        string hashcode = GetNoteMD5Hash(objMailOptimized);
+
+                        propsSys = objMailOptimized.UserProperties;
+                        propsSys.Add("SysUserProp", Redemption.rdoUserPropertyType.olText, null, null).Value = hashcode;
+
                         #endregion
 
                         // Sender mapping starts
@@ -4559,6 +4566,11 @@ namespace PSTWriter
                 {
                     Marshal.ReleaseComObject(propsSys);
                     propsSys = null;
+                }
+                if (objDestFolder1 != null)
+                {
+                    Marshal.ReleaseComObject(objDestFolder1);
+                    objDestFolder1 = null;
                 }
             }
             return success;
@@ -4891,7 +4903,7 @@ namespace PSTWriter
                     hashcodeformation = hashcodeformation + "," + EmailTo.Trim();
                 }
                 string Emailbcc = "";
-                Emailbcc += p_EmailObj.To;
+                Emailbcc += p_EmailObj.BCC;
                 Emailbcc += ",";
                 if (Emailbcc != null)
                 {
@@ -4919,11 +4931,11 @@ namespace PSTWriter
                         hashcodeformation = hashcodeformation + "," + createMD5Hash(body.Replace(" ", string.Empty));
 
                     }
-                    strHashValue = createMD5Hash(hashcodeformation);
 
                     #endregion create email hash
 
                 }
+                strHashValue = createMD5Hash(hashcodeformation);
                 #endregion
             }
             catch (Exception ex)
@@ -5084,10 +5096,12 @@ namespace PSTWriter
             string strLocalMethodName = "Release";
             try
             {
-                m_RDOPstStoreDest.Save();
+                if (m_RDOPstStoreDest != null)
+                    m_RDOPstStoreDest.Save();
 
                 m_RDOSessionForDest.Logoff();
-                Marshal.ReleaseComObject(m_RDOPstStoreDest);
+                if (m_RDOPstStoreDest != null)
+                    Marshal.ReleaseComObject(m_RDOPstStoreDest);
                 Marshal.ReleaseComObject(m_RDOSessionForDest);
                 if (m_RDOFolderDest != null)
                 {
