@@ -212,22 +212,18 @@ END:VCALENDAR
             Assert.True(Directory.Exists(TempPath("Attachments")));
             Assert.Empty(Directory.GetFiles(TempPath("Attachments")));
 
-            Recurrence objMonthly = new Recurrence { RecurrencePattern = RecType.TaskRecursMonthly, MonthlyRecurrence = new MonthlyRecurrence { Interval = 1 } };
-            Recurrence objYearly = new Recurrence { RecurrencePattern = RecType.TaskRecursYearly, YearlyRecurrence = new YearlyRecurrence { Interval = 1, DayOfMonth = "5" } };
-            foreach (Recurrence objRecurrence in new[] { objMonthly, objYearly })
+            foreach (RecSubType objSubType in new[] { RecSubType.DateBased, RecSubType.DayOfTheMonthBased })
             {
-                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = objRecurrence.RecurrencePattern.ToString(), IsRecurring = true, ObjectRecurrence = objRecurrence }));
-            }
-            objMonthly.MonthlyRecurrence.RecSubType = objYearly.YearlyRecurrence.RecSubType = RecSubType.DayOfTheMonthBased;
-            foreach (Recurrence objRecurrence in new[] { objMonthly, objYearly })
-            {
-                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = objRecurrence.RecurrencePattern + "Nth", IsRecurring = true, ObjectRecurrence = objRecurrence }));
+                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = "Monthly" + objSubType, IsRecurring = true,
+                    ObjectRecurrence = new Recurrence { RecurrencePattern = RecType.TaskRecursMonthly, MonthlyRecurrence = new MonthlyRecurrence { Interval = 1, RecSubType = objSubType } } }));
+                Assert.True(AddItem(objWriter, MakeFolder(@"\Tasks", FolderType.IPM_Task), new TaskItem { Subject = "Yearly" + objSubType, IsRecurring = true,
+                    ObjectRecurrence = new Recurrence { RecurrencePattern = RecType.TaskRecursYearly, YearlyRecurrence = new YearlyRecurrence { Interval = 1, RecSubType = objSubType } } }));
             }
             Dictionary<string, string> objTypes = StoreFolder(strPath, "Tasks").Elements("Item").ToDictionary(i => Value(i, "Subject"), i => Value(i.Element("RecurrencePattern"), "RecurrenceType"));
-            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthly).ToString(), objTypes["TaskRecursMonthly"]);
-            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearly).ToString(), objTypes["TaskRecursYearly"]);
-            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthNth).ToString(), objTypes["TaskRecursMonthlyNth"]);
-            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearNth).ToString(), objTypes["TaskRecursYearlyNth"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthly).ToString(), objTypes["MonthlyDateBased"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearly).ToString(), objTypes["YearlyDateBased"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursMonthNth).ToString(), objTypes["MonthlyDayOfTheMonthBased"]);
+            Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursYearNth).ToString(), objTypes["YearlyDayOfTheMonthBased"]);
         }
 
         [Fact]
