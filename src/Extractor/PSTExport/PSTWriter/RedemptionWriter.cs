@@ -246,7 +246,7 @@ namespace PSTWriter
             {
                 if (destinationFolder != null)
                     Marshal.ReleaseComObject(destinationFolder);
-                destinationFolder = (Redemption.RDOFolder)null;
+                destinationFolder = null;
                 p_objFolder = null;
             }
             return success;
@@ -867,13 +867,13 @@ namespace PSTWriter
                                 }
                                 catch (Exception ex)
                                 {
-                                    if (@ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
+                                    if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_DISK"))
                                     {
                                         RaiseOnExportDriveFull();
                                     }
                                     else
                                     {
-                                        m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, @ex);
+                                        m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ex);
                                         success = false;
                                         break;
                                     }
@@ -1557,10 +1557,10 @@ namespace PSTWriter
                                         f_objRDOContact.AddPicture(szTmpFilePath);
                                     }
                                     else if (!objSysAttachment.IsOLEObject)
-                                        objAttach = f_objRDOContact.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                                        objAttach = f_objRDOContact.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
 
                                     else if (objSysAttachment.IsOLEObject)
-                                        objAttach = f_objRDOContact.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
+                                        objAttach = f_objRDOContact.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
 
                                     if (objAttach != null)
                                         objAttach.Save();
@@ -1993,9 +1993,9 @@ namespace PSTWriter
                                     byte[] byt = objSysAttachment.AsArray;
                                     System.IO.File.WriteAllBytes(szTmpFilePath, byt);
                                     if (!objSysAttachment.IsOLEObject)
-                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
                                     else if (objSysAttachment.IsOLEObject)
-                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
+                                        objAttach = objTaskItm.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
 
                                     if (File.Exists(szTmpFilePath))
                                         File.Delete(szTmpFilePath);
@@ -2577,7 +2577,7 @@ namespace PSTWriter
                             }
                             byte[] byt = objSysAttachment.AsArray;
                             System.IO.File.WriteAllBytes(szTmpFilePath, byt);
-                            objNote.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                            objNote.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
                             if (File.Exists(szTmpFilePath))
                                 File.Delete(szTmpFilePath);
                         }
@@ -2920,9 +2920,9 @@ namespace PSTWriter
                                         byte[] byt = objSysAttachment.AsArray;
                                         System.IO.File.WriteAllBytes(szTmpFilePath, byt);
                                         if (!objSysAttachment.IsOLEObject)
-                                            objAttach = objJournalItem.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
+                                            objAttach = objJournalItem.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olByValue, i, objSysAttachment.FileName);
                                         else if (objSysAttachment.IsOLEObject)
-                                            objAttach = objJournalItem.Attachments.Add(szTmpFilePath, (object)Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
+                                            objAttach = objJournalItem.Attachments.Add(szTmpFilePath, Redemption.rdoAttachmentType.olOLE, objSysAttachment.Position, objSysAttachment.FileName);
                                         if (File.Exists(szTmpFilePath))
                                             File.Delete(szTmpFilePath);
                                     }
@@ -2995,58 +2995,58 @@ namespace PSTWriter
                         {
                             case FolderType.IPM_Appointment:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderCalendar);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderCalendar);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_Contact:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderContacts);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderContacts);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
 
                             case FolderType.IPM_DistList:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderContacts);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderContacts);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_Activity:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderJournal);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderJournal);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_Message:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_StickyNotes:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderNotes);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderNotes);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_Task:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderTasks);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderTasks);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM_SYSFolder:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
                             case FolderType.IPM:
                                 if (i == (strFolderName.Length - 1))
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
+                                    _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
                                 else
-                                    _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, null);
+                                    _iFd = _iFds.Add(iFdName, null);
                                 break;
 
                         }
@@ -3183,7 +3183,7 @@ namespace PSTWriter
                                 subFolderName = null;
                                 iFdName = strFolderName[i];
                                 _iFds = tempFolder.Folders;
-                                _iFd = (Redemption.RDOFolder)_iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
+                                _iFd = _iFds.Add(iFdName, Redemption.rdoDefaultFolders.olFolderInbox);
                             }
                             catch (Exception ex1)
                             {
@@ -3612,37 +3612,37 @@ namespace PSTWriter
                         objEmbeddedMail.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3654,37 +3654,37 @@ namespace PSTWriter
                         objEmbeddedCont.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3696,37 +3696,37 @@ namespace PSTWriter
                         objEmbeddedAppt.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3738,37 +3738,37 @@ namespace PSTWriter
                         objEmbeddedNote.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3780,37 +3780,37 @@ namespace PSTWriter
                         objEmbeddedTask.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3822,37 +3822,37 @@ namespace PSTWriter
                         objEmbeddedJrnl.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -3864,37 +3864,37 @@ namespace PSTWriter
                         objEmbeddedDL.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objMail.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objCont.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objAppt.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objNote.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objTask.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objJrnl.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments as Redemption.RDOAttachments;
+                            objAttchints = objDL.Attachments;
                             p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
                         }
                         break;
@@ -4186,7 +4186,7 @@ namespace PSTWriter
                             {
                                 objMail = pstItemsDupFin.Item(i);
                                 //to make possible to search in outlook as we searching on user defind properties 
-                                Redemption.RDOUserProperty _SysUserProp = (objMail.UserProperties).Find("SysUserProp", null);
+                                Redemption.RDOUserProperty _SysUserProp = objMail.UserProperties.Find("SysUserProp", null);
                                 if (_SysUserProp != null)
                                 {
                                     if (strKeyHashOfMessageObject == _SysUserProp.Value.ToString())
@@ -5043,14 +5043,14 @@ namespace PSTWriter
                 {
                     intSecAhead = intSec + 1;
                     if (intSecAhead < 10)
-                        strSecAhead = "0" + intSecAhead.ToString().ToString();
+                        strSecAhead = "0" + intSecAhead.ToString();
                     else
-                        strSecAhead = intSecAhead.ToString().ToString();
+                        strSecAhead = intSecAhead.ToString();
                 }
                 else
                 {
                     intSecLess = intSec;
-                    strSecAhead = "0" + intSecAhead.ToString().ToString();
+                    strSecAhead = "0" + intSecAhead.ToString();
                 }
 
                 if (intDay < 10)
