@@ -4123,7 +4123,7 @@ namespace PSTWriter
         /// Write email to pst file format.
         /// </summary>
         /// <param name="p_sysEmail">The mail that is to be exported.</param>
-        /// <param name="p_tmpEmlPath">The raw email content.</param>
+        /// <param name="p_tmpEmlPath">The mail's EML file.</param>
         /// <param name="p_folderName">The folder .</param>
         /// <param name="p_pstFileName">The final PST file name.</param>
         /// <returns>True if the mail was saved, otherwise false.</returns>
@@ -4156,7 +4156,6 @@ namespace PSTWriter
             {
                 try
                 {
-                    string filecount = p_tmpEmlPath;
                     objDestFolder1 = CreateFolderIfNotPresent(p_folderName);
                     pstItems = objDestFolder1.Items;
 
@@ -4171,7 +4170,7 @@ namespace PSTWriter
 
                             if (objDupFinder != null)
                             {
-                                objDupFinder.Import(filecount, (int)PSTFormatsType.olRFC822_Redemption);
+                                objDupFinder.Import(p_tmpEmlPath, (int)PSTFormatsType.olRFC822_Redemption);
                             }
 
                             string strKeyHashOfMessageObject = GetNoteMD5Hash(objDupFinder);
@@ -4216,7 +4215,7 @@ namespace PSTWriter
 
                         if (objMailOptimized != null)
                         {
-                            if (IsOLEObjectPresent(p_sysEmail) || string.IsNullOrEmpty(filecount) || !File.Exists(filecount) || p_sysEmail.Size >= 52428800)
+                            if (IsOLEObjectPresent(p_sysEmail) || string.IsNullOrEmpty(p_tmpEmlPath) || !File.Exists(p_tmpEmlPath) || p_sysEmail.Size >= 52428800)
                             {
                                 if (!string.IsNullOrEmpty(objDestFolder1.Name) && objDestFolder1.Name.Equals("Drafts", StringComparison.OrdinalIgnoreCase))
                                     isDraft = true;
@@ -4226,24 +4225,24 @@ namespace PSTWriter
                             }
                             else
                             {
-                                if (!string.IsNullOrEmpty(filecount) && File.Exists(filecount))
+                                if (!string.IsNullOrEmpty(p_tmpEmlPath) && File.Exists(p_tmpEmlPath))
                                 {
                                     try
                                     {
                                         try
                                         {
-                                            objMailOptimized.Import(filecount, (int)PSTFormatsType.olRFC822_Redemption);
+                                            objMailOptimized.Import(p_tmpEmlPath, (int)PSTFormatsType.olRFC822_Redemption);
                                             blImportSuccess = true;
                                         }
                                         catch (Exception ImportEx)
                                         {
                                             m_objLogFile.LogError("RedemptionWriter", strLocalMethodName, ImportEx);
-                                            objMailOptimized.Import(filecount, (int)PSTFormatsType.olRFC822);
+                                            objMailOptimized.Import(p_tmpEmlPath, (int)PSTFormatsType.olRFC822);
                                         }
 
                                         if (objMailOptimized.Size == 0 && string.IsNullOrEmpty(objMailOptimized.SenderEmailAddress) && string.IsNullOrEmpty(objMailOptimized.SenderName) && string.IsNullOrEmpty(objMailOptimized.Body))
                                         {
-                                            objMailOptimized.Import(filecount, (int)PSTFormatsType.olRFC822_Outlook);
+                                            objMailOptimized.Import(p_tmpEmlPath, (int)PSTFormatsType.olRFC822_Outlook);
                                         }
                                         if (p_sysEmail.ExpiryTime != DateTime.MinValue && p_sysEmail.ExpiryTime != DateTime.MaxValue)
                                         {
@@ -4423,7 +4422,7 @@ namespace PSTWriter
                                     catch (Exception ex)
                                     {
                                         m_objLogFile.LogDebug(" Exception for mail : " + p_sysEmail.Subject);
-                                        m_objLogFile.LogDebug(" Exception for mail : " + filecount);
+                                        m_objLogFile.LogDebug(" Exception for mail : " + p_tmpEmlPath);
                                         m_objLogFile.LogError("RedemptionWriter", strLocalMethodName + "::: Creating Mail Inner ->", " Exception :" + ex);
 
                                         isDraft = objDestFolder1.Name.ToUpper() == "DRAFTS" ? true : false;
@@ -4490,9 +4489,9 @@ namespace PSTWriter
                                 {
                                     RaiseOnExportDriveFull();
                                 }
-                                else if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_MEMORY") && !string.IsNullOrEmpty(filecount) && File.Exists(filecount))
+                                else if (ex.Message.Contains("MAPI_E_NOT_ENOUGH_MEMORY") && !string.IsNullOrEmpty(p_tmpEmlPath) && File.Exists(p_tmpEmlPath))
                                 {
-                                    objMailOptimized.Import(filecount, (int)PSTFormatsType.olRFC822_Outlook);
+                                    objMailOptimized.Import(p_tmpEmlPath, (int)PSTFormatsType.olRFC822_Outlook);
                                     objMailOptimized.Save();
                                 }
                                 else
