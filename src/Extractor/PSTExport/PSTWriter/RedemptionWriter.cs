@@ -836,7 +836,7 @@ namespace PSTWriter
             Redemption.RDOFolder objPSTFolder = null;
             Redemption.RDOAppointmentItem objNewAppointment = null;
             Redemption.RDOItems pstItems = null;
-            TORTEZA.SysMessagingItems.AppointmentItem rdoAppointment = null;
+            TORTEZA.SysMessagingItems.AppointmentItem objSysAppointment = null;
             string TempICSPath = null;
             bool success = false;
             #endregion variable declaration ends
@@ -844,12 +844,12 @@ namespace PSTWriter
             try
             {
                 objPSTFolder = CreateFolderIfNotPresent(FolderPath);
-                rdoAppointment = (TORTEZA.SysMessagingItems.AppointmentItem)p_messageItem;
-                if (rdoAppointment != null)
+                objSysAppointment = (TORTEZA.SysMessagingItems.AppointmentItem)p_messageItem;
+                if (objSysAppointment != null)
                 {
-                    TempICSPath = rdoAppointment.ICSPath;
+                    TempICSPath = objSysAppointment.ICSPath;
                     //if split is not present
-                    if (!string.IsNullOrEmpty(TempICSPath) && rdoAppointment.Size < 52428800)
+                    if (!string.IsNullOrEmpty(TempICSPath) && objSysAppointment.Size < 52428800)
                     {
                         pstItems = objPSTFolder.Items;
                         objNewAppointment = (Redemption.RDOAppointmentItem)(pstItems.Add(Redemption.rdoItemType.olAppointmentItem));
@@ -884,13 +884,13 @@ namespace PSTWriter
                         catch
                         {
                             //if import of ics fails then will perform manual processing
-                            if (setProperties(rdoAppointment, objPSTFolder))
+                            if (setProperties(objSysAppointment, objPSTFolder))
                                 success = true;
                         }
                     }
                     else//if split present all members are manually mapped in appointmentitem
                     {
-                        if (setProperties(rdoAppointment, objPSTFolder))
+                        if (setProperties(objSysAppointment, objPSTFolder))
                             success = true;
                     }
                 }
@@ -924,7 +924,7 @@ namespace PSTWriter
                     pstItems = null;
                 }
 
-                rdoAppointment = null;
+                objSysAppointment = null;
                 TempICSPath = null;
                
             }
@@ -1426,64 +1426,64 @@ namespace PSTWriter
                         f_objRDOContact[" http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85130102"] = f_contactItem.PageDirective;
                         Redemption.RDOUserProperty op_userProp = null;
 
-                        foreach (string m_iPropsFiled in f_contactItem.m_objCustomPropertiesHash.Keys)
+                        foreach (string strPropName in f_contactItem.m_objCustomPropertiesHash.Keys)
                         {
-                            if (!string.IsNullOrEmpty(m_iPropsFiled))
+                            if (!string.IsNullOrEmpty(strPropName))
                             {
                                 if (f_contactItem.m_objCustomPropertiesDataType != null)
                                 {
                                     int _iDataType = 0;
-                                    f_contactItem.m_objCustomPropertiesDataType.TryGetValue(m_iPropsFiled, out _iDataType);
+                                    f_contactItem.m_objCustomPropertiesDataType.TryGetValue(strPropName, out _iDataType);
 
                                     switch (_iDataType)
                                     {
                                         case 2:
                                         case 14:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olNumber, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olNumber, true, 8);
                                             break;
                                         case 3:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olDuration, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olDuration, true, 8);
                                             break;
                                         case 4:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olInteger, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olInteger, true, 8);
                                             break;
                                         case 5:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olNumber, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olNumber, true, 8);
                                             break;
                                         case 6:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olCurrency, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olCurrency, true, 8);
                                             break;
                                         case 7:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olDateTime, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olDateTime, true, 8);
                                             break;
                                         case 9:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olText, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olText, true, 8);
                                             break;
                                         case 11:
-                                            op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olYesNo, true, 8);
+                                            op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olYesNo, true, 8);
                                             break;
                                         default:
-                                            if (m_iPropsFiled.Contains("Keyword"))
+                                            if (strPropName.Contains("Keyword"))
                                             {
-                                                op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olKeywords, true, 8);
+                                                op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olKeywords, true, 8);
                                                 break;
                                             }
                                             else
                                             {
-                                                op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olText, true, 8);
+                                                op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olText, true, 8);
                                                 break;
                                             }
                                     }
                                 }
                                 else
                                 {
-                                    op_userProp = f_objRDOContact.UserProperties.Add(m_iPropsFiled, Redemption.rdoUserPropertyType.olKeywords, true, 8);
+                                    op_userProp = f_objRDOContact.UserProperties.Add(strPropName, Redemption.rdoUserPropertyType.olKeywords, true, 8);
                                 }
 
-                                if (f_contactItem.m_objCustomPropertiesHash[m_iPropsFiled] != null)
+                                if (f_contactItem.m_objCustomPropertiesHash[strPropName] != null)
                                 {
-                                    if (!string.IsNullOrEmpty(f_contactItem.m_objCustomPropertiesHash[m_iPropsFiled].ToString()))
-                                        op_userProp.Value = f_contactItem.m_objCustomPropertiesHash[m_iPropsFiled];
+                                    if (!string.IsNullOrEmpty(f_contactItem.m_objCustomPropertiesHash[strPropName].ToString()))
+                                        op_userProp.Value = f_contactItem.m_objCustomPropertiesHash[strPropName];
                                     else
                                         op_userProp.Value = "";
                                 }
@@ -3263,7 +3263,7 @@ namespace PSTWriter
         /// <returns>The values of the charset  param of the message.</returns>
         protected string getCharSet(string p_strHtmlBody)
         {
-            string m_createmail_Charset = "";
+            string strCharset = "";
             const string ContentTypeCharSetParam = "charset=";
 
             try
@@ -3288,17 +3288,17 @@ namespace PSTWriter
                             nCharsetLen = nEnd - nStart;
                         // do copy
                         if (nCharsetLen > 0)
-                            m_createmail_Charset = p_strHtmlBody.Substring(nStart, nCharsetLen);
+                            strCharset = p_strHtmlBody.Substring(nStart, nCharsetLen);
                     }
                 }
                 // check length
-                if (m_createmail_Charset.Contains("utf-8") || m_createmail_Charset.Contains("unicode") || m_createmail_Charset.Trim() == "")
+                if (strCharset.Contains("utf-8") || strCharset.Contains("unicode") || strCharset.Trim() == "")
                 {
-                    m_createmail_Charset = "utf-8";
+                    strCharset = "utf-8";
                 }
-                else if (m_createmail_Charset.IndexOf("\">") != -1)
+                else if (strCharset.IndexOf("\">") != -1)
                 {
-                    m_createmail_Charset = m_createmail_Charset.Replace("\">", "").Trim();
+                    strCharset = strCharset.Replace("\">", "").Trim();
                 }
             }
             catch (Exception ex)
@@ -3306,7 +3306,7 @@ namespace PSTWriter
                 m_objLogFile.LogInformation(ex.Message);
                 m_objLogFile.LogInformation(ex.StackTrace);
             }
-            return m_createmail_Charset;
+            return strCharset;
         }
 
         /// <summary>
@@ -3506,7 +3506,7 @@ namespace PSTWriter
         {
             // iCallerType could be torteza.sysmessagingitems.noteitem or the caller object type
 
-            string emailBody = null;
+            string strMsgFilePath = null;
            
             if (p_ParentObject == null)
             {
@@ -3514,29 +3514,29 @@ namespace PSTWriter
             }
             if (!string.IsNullOrEmpty(attach.FileName))
             {
-                emailBody = attach.FileName;
+                strMsgFilePath = attach.FileName;
             }
             else
             {
-                emailBody = "Untitled";
+                strMsgFilePath = "Untitled";
             }
-            emailBody = removeInvalidChar(emailBody);
-            if (!string.IsNullOrEmpty(emailBody) && emailBody.Length > 150)
+            strMsgFilePath = removeInvalidChar(strMsgFilePath);
+            if (!string.IsNullOrEmpty(strMsgFilePath) && strMsgFilePath.Length > 150)
             {
-                emailBody = convertAttachmentNameTosmaller(emailBody);
-                emailBody = emailBody.Trim() + ".msg";
+                strMsgFilePath = convertAttachmentNameTosmaller(strMsgFilePath);
+                strMsgFilePath = strMsgFilePath.Trim() + ".msg";
             }
-            if (String.IsNullOrEmpty(Path.GetExtension(emailBody)))
+            if (String.IsNullOrEmpty(Path.GetExtension(strMsgFilePath)))
             {
-                emailBody = m_strTempFolderPath + Path.DirectorySeparatorChar + emailBody + ".msg";
+                strMsgFilePath = m_strTempFolderPath + Path.DirectorySeparatorChar + strMsgFilePath + ".msg";
             }
             else if (!string.IsNullOrEmpty(attach.Extension) && attach.FileName.Contains(attach.Extension))
             {
-                emailBody = m_strTempFolderPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(emailBody) + ".msg";
+                strMsgFilePath = m_strTempFolderPath + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(strMsgFilePath) + ".msg";
             }
             else
             {
-                emailBody = m_strTempFolderPath + Path.DirectorySeparatorChar + emailBody + ".msg";
+                strMsgFilePath = m_strTempFolderPath + Path.DirectorySeparatorChar + strMsgFilePath + ".msg";
             }
 
             Redemption.RDOMail objMail = null;
@@ -3609,41 +3609,41 @@ namespace PSTWriter
                         objSysMail = (TORTEZA.SysMessagingItems.Mail)attach.EmbeddedMessage;
                         objSysMail.UnRead = false;
                         EmailItemToRDOMail(objSysMail, ref objEmbeddedMail, false);
-                        objEmbeddedMail.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedMail.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.contactitem":
@@ -3651,41 +3651,41 @@ namespace PSTWriter
                         objSysCont = (TORTEZA.SysMessagingItems.ContactItem)attach.EmbeddedMessage;
                         objSysCont.UnRead = false;
                         SetContactProperties(objSysCont, ref objEmbeddedCont);
-                        objEmbeddedCont.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedCont.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.appointmentitem":
@@ -3693,41 +3693,41 @@ namespace PSTWriter
                         objSysAppt = (TORTEZA.SysMessagingItems.AppointmentItem)attach.EmbeddedMessage;
                         objSysAppt.UnRead = false;
                         AppointmentItemToRDOAppt(objSysAppt, ref objEmbeddedAppt);
-                        objEmbeddedAppt.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedAppt.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.noteitem":
@@ -3735,41 +3735,41 @@ namespace PSTWriter
                         objSysNote = (TORTEZA.SysMessagingItems.NoteItem)attach.EmbeddedMessage;
                         objSysNote.UnRead = false;
                         NoteItemToRDONote(objSysNote, ref objEmbeddedNote);
-                        objEmbeddedNote.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedNote.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.taskitem":
@@ -3777,41 +3777,41 @@ namespace PSTWriter
                         objSysTask = (TORTEZA.SysMessagingItems.TaskItem)attach.EmbeddedMessage;
                         objSysTask.UnRead = false;
                         TaskItemToRDOTask(objSysTask, ref objEmbeddedTask);
-                        objEmbeddedTask.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedTask.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.journalitem":
@@ -3819,41 +3819,41 @@ namespace PSTWriter
                         objSysJournal = (TORTEZA.SysMessagingItems.JournalItem)attach.EmbeddedMessage;
                         objSysJournal.UnRead = false;
                         JournalItemToRDOJrnl(objSysJournal, ref objEmbeddedJrnl);
-                        objEmbeddedJrnl.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedJrnl.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.distlistitem":
@@ -3861,41 +3861,41 @@ namespace PSTWriter
                         objSysDL = (TORTEZA.SysMessagingItems.DistListItem)attach.EmbeddedMessage;
                         objSysDL.UnRead = false;
                         DistListItemToRDODistLst(objSysDL, ref objEmbeddedDL);
-                        objEmbeddedDL.SaveAs(emailBody, Redemption.rdoSaveAsType.olMSG);
+                        objEmbeddedDL.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
                             objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
                             objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
                             objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
                             objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
                             objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
                             objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.FileName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
                             objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(emailBody, null, attach.Position, attach.DisplayName);
+                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
 
@@ -3909,8 +3909,8 @@ namespace PSTWriter
             }
             finally
             {
-                if (System.IO.File.Exists(emailBody))
-                    System.IO.File.Delete(emailBody);
+                if (System.IO.File.Exists(strMsgFilePath))
+                    System.IO.File.Delete(strMsgFilePath);
 
                 if (objEmbeddedMail != null)
                 {
@@ -4148,7 +4148,7 @@ namespace PSTWriter
             Redemption.RDOAddressEntry rdoAdrEntry = null;
 
             Redemption.RDOUserProperties propsSys = null;
-            Redemption.RDOFolder objDestFolder1 = null;
+            Redemption.RDOFolder objDestFolder = null;
 
             p_NewPstFileName = p_pstFileName;
 
@@ -4156,8 +4156,8 @@ namespace PSTWriter
             {
                 try
                 {
-                    objDestFolder1 = CreateFolderIfNotPresent(p_folderName);
-                    pstItems = objDestFolder1.Items;
+                    objDestFolder = CreateFolderIfNotPresent(p_folderName);
+                    pstItems = objDestFolder.Items;
 
                     objMailOptimized = pstItems.Add(Redemption.rdoItemType.olMailItem);
                     try
@@ -4217,7 +4217,7 @@ namespace PSTWriter
                         {
                             if (IsOLEObjectPresent(p_sysEmail) || string.IsNullOrEmpty(p_tmpEmlPath) || !File.Exists(p_tmpEmlPath) || p_sysEmail.Size >= 52428800)
                             {
-                                if (!string.IsNullOrEmpty(objDestFolder1.Name) && objDestFolder1.Name.Equals("Drafts", StringComparison.OrdinalIgnoreCase))
+                                if (!string.IsNullOrEmpty(objDestFolder.Name) && objDestFolder.Name.Equals("Drafts", StringComparison.OrdinalIgnoreCase))
                                     isDraft = true;
                                 else
                                     isDraft = false;
@@ -4345,7 +4345,7 @@ namespace PSTWriter
                                         {
                                             objMailOptimized.ReceivedTime = p_sysEmail.ReceivedDateTime;
                                         }
-                                        if (!(objDestFolder1.Name.Equals("drafts", StringComparison.OrdinalIgnoreCase)))
+                                        if (!(objDestFolder.Name.Equals("drafts", StringComparison.OrdinalIgnoreCase)))
                                         {
                                             objMailOptimized.Sent = true;
                                         }
@@ -4425,7 +4425,7 @@ namespace PSTWriter
                                         m_objLogFile.LogDebug(" Exception for mail : " + p_tmpEmlPath);
                                         m_objLogFile.LogError("RedemptionWriter", strLocalMethodName + "::: Creating Mail Inner ->", " Exception :" + ex);
 
-                                        isDraft = objDestFolder1.Name.ToUpper() == "DRAFTS" ? true : false;
+                                        isDraft = objDestFolder.Name.ToUpper() == "DRAFTS" ? true : false;
                                         EmailItemToRDOMail(p_sysEmail, ref objMailOptimized, isDraft);
                                     }
                                 }
@@ -4566,10 +4566,10 @@ namespace PSTWriter
                     Marshal.ReleaseComObject(propsSys);
                     propsSys = null;
                 }
-                if (objDestFolder1 != null)
+                if (objDestFolder != null)
                 {
-                    Marshal.ReleaseComObject(objDestFolder1);
-                    objDestFolder1 = null;
+                    Marshal.ReleaseComObject(objDestFolder);
+                    objDestFolder = null;
                 }
             }
             return success;
