@@ -38,7 +38,7 @@ namespace PSTWriter
         System.Guid m_guid;
 
         string m_strTempFolderPath = "Attachments";
-        bool m_MaxSizeExided = false;
+        bool m_MaxSizeExceeded = false;
         /// <summary>
         /// Creates a writer for a PST file.
         /// </summary>
@@ -312,8 +312,8 @@ namespace PSTWriter
                 {
                     try
                     {
-                        System.IO.FileInfo _origionalFileInfo = new System.IO.FileInfo(m_originalPSTFileName);
-                        string directory = _origionalFileInfo.Directory.FullName;
+                        System.IO.FileInfo _originalFileInfo = new System.IO.FileInfo(m_originalPSTFileName);
+                        string directory = _originalFileInfo.Directory.FullName;
                         string filename = Path.GetFileNameWithoutExtension(m_originalPSTFileName);
 
                         while (File.Exists(Path.Combine(directory, filename + " (" + m_splitPstCount + ").pst")))
@@ -498,8 +498,8 @@ namespace PSTWriter
                 {
                     try
                     {
-                        System.IO.FileInfo _origionalFileInfo = new System.IO.FileInfo(m_originalPSTFileName);
-                        string directory = _origionalFileInfo.Directory.FullName;
+                        System.IO.FileInfo _originalFileInfo = new System.IO.FileInfo(m_originalPSTFileName);
+                        string directory = _originalFileInfo.Directory.FullName;
                         string filename = Path.GetFileNameWithoutExtension(m_originalPSTFileName);
 
                         while (File.Exists(Path.Combine(directory, filename + " (" + m_splitPstCount + ").pst")))
@@ -632,7 +632,7 @@ namespace PSTWriter
                     }
                     f_itemCreated = saveSysEmailToPST(_mailItem, strEmlPath, FolderPath, m_pstFileName, out newPstFileName, false);
 
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -642,9 +642,9 @@ namespace PSTWriter
                         }
                         catch(Exception ex)
                         {
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
                     f_InfoObj.Subject = _mailItem.Subject;
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Mail;
@@ -652,7 +652,7 @@ namespace PSTWriter
                     break;
                 case SysMessaging.IPMClassType.IPM_Contact:
                     f_itemCreated = SaveContactToPST(f_messageItem, FolderPath);
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -663,15 +663,15 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Contact;
                     break;
                 case SysMessaging.IPMClassType.IPM_DistList:
                     f_itemCreated = SaveDistListToPST(f_messageItem, FolderPath);
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -682,16 +682,16 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
 
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.DistList;
                     break;
                 case SysMessaging.IPMClassType.IPM_Appointment:
                     f_itemCreated = SaveAppointmentToPST(f_messageItem, FolderPath);
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -702,9 +702,9 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
 
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Appointment;
@@ -713,7 +713,7 @@ namespace PSTWriter
                 case SysMessaging.IPMClassType.IPM_Task:
                     f_itemCreated = SaveTaskItemToPST(f_messageItem, FolderPath);
 
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -724,16 +724,16 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
 
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Task;
                     break;
                 case SysMessaging.IPMClassType.IPM_StickyNotes:
                     f_itemCreated = SaveNoteItemToPST(f_messageItem, FolderPath);
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -744,15 +744,15 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Note;
                     break;
                 case SysMessaging.IPMClassType.IPM_Activity:
                     f_itemCreated = SaveJournalItemToPST(f_messageItem, FolderPath);
-                    if (!f_itemCreated && m_MaxSizeExided)
+                    if (!f_itemCreated && m_MaxSizeExceeded)
                     {
                         //split (if already splitted else normal)
                         try
@@ -763,9 +763,9 @@ namespace PSTWriter
                         catch (Exception ex)
                         {
 
-                            m_MaxSizeExided = false;
+                            m_MaxSizeExceeded = false;
                         }
-                        m_MaxSizeExided = false;
+                        m_MaxSizeExceeded = false;
                     }
 
                     f_InfoObj.Type = TORTEZA.Writer.ItemType.Journal;
@@ -1078,7 +1078,7 @@ namespace PSTWriter
                                     try
                                     {
                                         m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                        m_MaxSizeExided = true;
+                                        m_MaxSizeExceeded = true;
                                     }
                                     catch (Exception)
                                     {
@@ -1123,7 +1123,7 @@ namespace PSTWriter
                             try
                             {
                                 m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
+                                m_MaxSizeExceeded = true;
                             }
                             catch (Exception)
                             {
@@ -1645,14 +1645,14 @@ namespace PSTWriter
         private bool RemoveAllEmbededEMLAttachments(ref Redemption.RDOMail p_objMail)
         {
             string strLocalMethodName = "RemoveAllEmbededEMLAttachments";
-            bool detecd = false;
+            bool detected = false;
             System.Collections.ArrayList alNames = null;
             int count = 0;
             try
             {
                 if(p_objMail == null || p_objMail.Attachments == null || p_objMail.Attachments.Count == 0)
                 {
-                    return detecd;
+                    return detected;
                 }
                 count = p_objMail.Attachments.Count;
                 alNames = new ArrayList();
@@ -1665,7 +1665,7 @@ namespace PSTWriter
                         
                         if (objSysAttachment.FileName.EndsWith(".eml") || objSysAttachment.FileName.EndsWith(".dat"))
                         {
-                            detecd = true;
+                            detected = true;
                             alNames.Add(objSysAttachment.FileName);
                         }
                     }
@@ -1708,7 +1708,7 @@ namespace PSTWriter
                     alNames = null;
                 }
             }
-            return detecd;
+            return detected;
         }
 
         /// <summary>
@@ -1751,7 +1751,7 @@ namespace PSTWriter
                             try
                             {
                                 m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
+                                m_MaxSizeExceeded = true;
                             }
                             catch (Exception)
                             {
@@ -2355,7 +2355,7 @@ namespace PSTWriter
                             try
                             {
                                 m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
+                                m_MaxSizeExceeded = true;
                             }
                             catch (Exception)
                             {
@@ -2661,7 +2661,7 @@ namespace PSTWriter
                             try
                             {
                                 m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
+                                m_MaxSizeExceeded = true;
                             }
                             catch (Exception)
                             {
@@ -3385,7 +3385,7 @@ namespace PSTWriter
                             try
                             {
                                 m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                m_MaxSizeExided = true;
+                                m_MaxSizeExceeded = true;
                             }
                             catch (Exception)
                             {
@@ -3565,7 +3565,7 @@ namespace PSTWriter
             TORTEZA.SysMessagingItems.DistListItem objSysDL = null;
 
             Redemption.RDOItems pstItems = null;
-            Redemption.RDOAttachments objAttchints = null;
+            Redemption.RDOAttachments objAttachments = null;
 
             try
             {
@@ -3612,38 +3612,38 @@ namespace PSTWriter
                         objEmbeddedMail.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.contactitem":
@@ -3654,38 +3654,38 @@ namespace PSTWriter
                         objEmbeddedCont.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.appointmentitem":
@@ -3696,38 +3696,38 @@ namespace PSTWriter
                         objEmbeddedAppt.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.noteitem":
@@ -3738,38 +3738,38 @@ namespace PSTWriter
                         objEmbeddedNote.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.taskitem":
@@ -3780,38 +3780,38 @@ namespace PSTWriter
                         objEmbeddedTask.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.journalitem":
@@ -3822,38 +3822,38 @@ namespace PSTWriter
                         objEmbeddedJrnl.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
                     case "torteza.sysmessagingitems.distlistitem":
@@ -3864,38 +3864,38 @@ namespace PSTWriter
                         objEmbeddedDL.SaveAs(strMsgFilePath, Redemption.rdoSaveAsType.olMSG);
                         if (objMail != null)
                         {
-                            objAttchints = objMail.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objMail.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objCont != null)
                         {
-                            objAttchints = objCont.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objCont.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objAppt != null)
                         {
-                            objAttchints = objAppt.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objAppt.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objNote != null)
                         {
-                            objAttchints = objNote.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objNote.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objTask != null)
                         {
-                            objAttchints = objTask.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objTask.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objJrnl != null)
                         {
-                            objAttchints = objJrnl.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.FileName);
+                            objAttachments = objJrnl.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.FileName);
                         }
                         else if (objDL != null)
                         {
-                            objAttchints = objDL.Attachments;
-                            p_rdoAttach = objAttchints.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
+                            objAttachments = objDL.Attachments;
+                            p_rdoAttach = objAttachments.Add(strMsgFilePath, null, attach.Position, attach.DisplayName);
                         }
                         break;
 
@@ -3953,11 +3953,11 @@ namespace PSTWriter
                     Marshal.ReleaseComObject(pstItems);
                 }
                 pstItems = null;
-                if (objAttchints != null)
+                if (objAttachments != null)
                 {
-                    Marshal.ReleaseComObject(objAttchints);
+                    Marshal.ReleaseComObject(objAttachments);
                 }
-                objAttchints = null;
+                objAttachments = null;
                 parentFolder = null;
             }
         }
@@ -4105,17 +4105,17 @@ namespace PSTWriter
         /// <returns></returns>
         private long splitSizeBasedOnOutlook()
         {
-            long iUsabelSize = 0;
+            long iUsableSize = 0;
             try
             {
-                iUsabelSize = ((GetMaxPstSize()) * 1024L * 1024L * 1024L);
+                iUsableSize = ((GetMaxPstSize()) * 1024L * 1024L * 1024L);
 
             }
             catch (Exception ex)
             {
 
             }
-            return iUsabelSize;
+            return iUsableSize;
 
         }
 
@@ -4479,7 +4479,7 @@ namespace PSTWriter
                                     try
                                     {
                                         m_PSTMaxFileSize = splitSizeBasedOnOutlook();
-                                        m_MaxSizeExided = true;
+                                        m_MaxSizeExceeded = true;
                                     }
                                     catch (Exception)
                                     {
