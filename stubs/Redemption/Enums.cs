@@ -80,7 +80,7 @@ namespace Redemption
     /// <summary>
     /// Day masks: the writer ORs them, 62 is Monday to Friday and 65 Saturday and Sunday.
     /// </summary>
-    public enum rdoDayOfWeekMask
+    public enum rdoDaysOfWeek
     {
         olSunday = 1,
         olMonday = 2,

@@ -313,7 +313,7 @@ namespace Redemption
         public DateTime PatternEndDate { get { return Get<DateTime>(); } set { Set(value); } }
         public rdoRecurrenceEndKind PatternEndKind { get { return Get<rdoRecurrenceEndKind>(); } set { Set(value); } }
         public bool NoEndDate { get { return Get<bool>(); } set { Set(value); } }
-        public bool REgenerate { get { return Get<bool>(); } set { Set(value); } }
+        public bool Regenerate { get { return Get<bool>(); } set { Set(value); } }
     }
 
     /// <summary>

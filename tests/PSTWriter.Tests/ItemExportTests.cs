@@ -208,7 +208,7 @@ END:VCALENDAR
             Assert.Equal("the plan", Encoding.UTF8.GetString(Convert.FromBase64String(Value(objAttachment, "Content"))));
             XElement objPattern = objItem.Element("RecurrencePattern");
             Assert.Equal(((int)Redemption.rdoRecurrenceType.olRecursWeekly).ToString(), Value(objPattern, "RecurrenceType"));
-            Assert.Equal(((int)(Redemption.rdoDayOfWeekMask.olMonday | Redemption.rdoDayOfWeekMask.olWednesday)).ToString(), Value(objPattern, "DayOfWeekMask"));
+            Assert.Equal(((int)(Redemption.rdoDaysOfWeek.olMonday | Redemption.rdoDaysOfWeek.olWednesday)).ToString(), Value(objPattern, "DayOfWeekMask"));
             Assert.True(Directory.Exists(TempPath("Attachments")));
             Assert.Empty(Directory.GetFiles(TempPath("Attachments")));
 

@@ -2050,7 +2050,7 @@ namespace PSTWriter
                                         if (objTempRecur.DailyRecurrence.Occurrence < 1000 && objTempRecur.DailyRecurrence.Occurrence > 0 && objTempRecur.DailyRecurrence.EndAfter)
                                             objRecurrencePattern.Occurrences = objTempRecur.DailyRecurrence.Occurrence;
                                         if (objTempRecur.DailyRecurrence.RegenerateNewTask)
-                                            objRecurrencePattern.REgenerate = true;
+                                            objRecurrencePattern.Regenerate = true;
                                         if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;//setting the start date of the recurrence
                                         if (objTempRecur.DailyRecurrence.EveryWeekDay)
@@ -2087,7 +2087,7 @@ namespace PSTWriter
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
                                         //setting  WeeklyRecurrence.RegenerateNewTask
                                         if (objTempRecur.WeeklyRecurrence.RegenerateNewTask)
-                                            objRecurrencePattern.REgenerate = true;
+                                            objRecurrencePattern.Regenerate = true;
                                         objRecurrencePattern.NoEndDate = objTempRecur.WeeklyRecurrence.NoEndDate;
                                         if (objTempRecur.WeeklyRecurrence.WeekDaysInNumber > 0 && objTempRecur.WeeklyRecurrence.WeekDaysInNumber < 128)
                                         {
@@ -2102,25 +2102,25 @@ namespace PSTWriter
                                                 switch (_weekDays[i])
                                                 {
                                                     case "1":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olMonday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olMonday;
                                                         break;
                                                     case "2":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olTuesday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olTuesday;
                                                         break;
                                                     case "3":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olWednesday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olWednesday;
                                                         break;
                                                     case "4":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olThursday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olThursday;
                                                         break;
                                                     case "5":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olFriday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olFriday;
                                                         break;
                                                     case "6":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSaturday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olSaturday;
                                                         break;
                                                     case "0":
-                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDayOfWeekMask.olSunday;
+                                                        objRecurrencePattern.DayOfWeekMask = objRecurrencePattern.DayOfWeekMask | (int)Redemption.rdoDaysOfWeek.olSunday;
                                                         break;
                                                 }
                                             }
@@ -2162,7 +2162,7 @@ namespace PSTWriter
                                             objRecurrencePattern.Instance = objTempRecur.MonthlyRecurrence.Week;
 
                                         if (objTempRecur.MonthlyRecurrence.RegenerateNewTask)
-                                            objRecurrencePattern.REgenerate = true;
+                                            objRecurrencePattern.Regenerate = true;
                                         objRecurrencePattern.NoEndDate = objTempRecur.MonthlyRecurrence.NoEndDate;
                                         try
                                         {
@@ -2196,7 +2196,7 @@ namespace PSTWriter
                                         objRecurrencePattern.NoEndDate = objTempRecur.YearlyRecurrence.NoEndDate;
                                         //setting  WeeklyRecurrence.RegenerateNewTask
                                         if (objTempRecur.YearlyRecurrence.RegenerateNewTask)
-                                            objRecurrencePattern.REgenerate = true;
+                                            objRecurrencePattern.Regenerate = true;
                                         if (objTempRecur.YearlyRecurrence.Interval > 0)
                                             objRecurrencePattern.Interval = objTempRecur.YearlyRecurrence.Interval;
                                         if (!string.IsNullOrEmpty(objTempRecur.YearlyRecurrence.DayOfMonth))
@@ -2252,25 +2252,25 @@ namespace PSTWriter
                 switch (p_WeekDay.ToString())
                 {
                     case "Sunday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olSunday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olSunday;
                         break;
                     case "Monday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olMonday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olMonday;
                         break;
                     case "Tuesday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olTuesday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olTuesday;
                         break;
                     case "Wednesday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olWednesday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olWednesday;
                         break;
                     case "Thursday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olThursday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olThursday;
                         break;
                     case "Friday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olFriday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olFriday;
                         break;
                     case "Saturday":
-                        p_WeekDayValue = (int)Redemption.rdoDayOfWeekMask.olSaturday;
+                        p_WeekDayValue = (int)Redemption.rdoDaysOfWeek.olSaturday;
                         break;
                     case "Weekday":
                         p_WeekDayValue = 62;//Monday to Friday
