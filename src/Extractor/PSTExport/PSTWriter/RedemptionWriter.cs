@@ -1894,7 +1894,7 @@ namespace PSTWriter
                 if (!string.IsNullOrEmpty(TaskItm.RTFBody) && !blFlagBodyCreated)
                 {
                     objTaskItm.RTFBody = TaskItm.RTFBody;
-                    objTaskItm.BodyFormat = 3;
+                    objTaskItm.BodyFormat = (int)rdoBodyFormat.olFormatRichText;
                 }
                 objTaskItm.SchedulePlusPriority = TaskItm.SchedulePlusPriority;
                 objTaskItm.SenderEmailAddress = TaskItm.SenderEmailAddress;
@@ -2051,7 +2051,7 @@ namespace PSTWriter
                                             objRecurrencePattern.Occurrences = objTempRecur.DailyRecurrence.Occurrence;
                                         if (objTempRecur.DailyRecurrence.RegenerateNewTask)
                                             objRecurrencePattern.Regenerate = true;
-                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.MinValue)
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;//setting the start date of the recurrence
                                         if (objTempRecur.DailyRecurrence.EveryWeekDay)
                                             objRecurrencePattern.DayOfWeekMask = 62;//Monday to Friday
@@ -2061,7 +2061,7 @@ namespace PSTWriter
                                             if (objTempRecur.DailyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
                                             {
                                                 objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.MinValue)
                                                     objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
                                             }
                                         }
@@ -2083,7 +2083,7 @@ namespace PSTWriter
                                         if (objTempRecur.WeeklyRecurrence.Occurrence < 1000 && objTempRecur.WeeklyRecurrence.Occurrence > 0 && objTempRecur.WeeklyRecurrence.EndAfter)
                                             objRecurrencePattern.Occurrences = objTempRecur.WeeklyRecurrence.Occurrence;
                                         //setting the start date of the recurrence
-                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.MinValue)
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
                                         //setting  WeeklyRecurrence.RegenerateNewTask
                                         if (objTempRecur.WeeklyRecurrence.RegenerateNewTask)
@@ -2130,7 +2130,7 @@ namespace PSTWriter
                                             if (objTempRecur.WeeklyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
                                             {
                                                 objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.MinValue)
                                                     objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
                                             }
                                         }
@@ -2154,7 +2154,7 @@ namespace PSTWriter
                                             objRecurrencePattern.Occurrences = objTempRecur.MonthlyRecurrence.Occurrence;
                                         //setting the start date of the recurrence
 
-                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.MinValue)
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
                                         if (objTempRecur.MonthlyRecurrence.WeekDaysInNumber > 0 && objTempRecur.MonthlyRecurrence.WeekDaysInNumber < 128)
                                             objRecurrencePattern.DayOfWeekMask = objTempRecur.MonthlyRecurrence.WeekDaysInNumber;
@@ -2169,7 +2169,7 @@ namespace PSTWriter
                                             if (objTempRecur.MonthlyRecurrence.EndBy)// means No of occurrences not define, so end date is required.
                                             {
                                                 objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.MinValue)
                                                     objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
                                             }
                                         }
@@ -2191,7 +2191,7 @@ namespace PSTWriter
                                         if (objTempRecur.YearlyRecurrence.Occurrence < 1000 && objTempRecur.YearlyRecurrence.Occurrence > 0 && objTempRecur.YearlyRecurrence.EndAfter)
                                             objRecurrencePattern.Occurrences = objTempRecur.YearlyRecurrence.Occurrence;
                                         //setting the start date of the recurrence
-                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                        if (objTempRecur.RecurrenceStartDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceStartDate != DateTime.MinValue)
                                             objRecurrencePattern.PatternStartDate = objTempRecur.RecurrenceStartDate;
                                         objRecurrencePattern.NoEndDate = objTempRecur.YearlyRecurrence.NoEndDate;
                                         //setting  WeeklyRecurrence.RegenerateNewTask
@@ -2211,7 +2211,7 @@ namespace PSTWriter
                                             if (objTempRecur.YearlyRecurrence.EndBy)// means No of occurrences not defined & end by is defined, so end date is required.
                                             {
                                                 objRecurrencePattern.PatternEndKind = Redemption.rdoRecurrenceEndKind.rekEndByDate;
-                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
+                                                if (objTempRecur.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objTempRecur.RecurrenceEndDate != DateTime.MinValue)
                                                     objRecurrencePattern.PatternEndDate = objTempRecur.RecurrenceEndDate;//setting the end Date to the recurrence pattern.
                                             }
                                         }
